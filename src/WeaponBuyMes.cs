@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class WeaponBuyMes : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+}
