@@ -47,7 +47,7 @@ public class ButtonTOMain : MonoBehaviour
 
         if (PlayerPrefs.GetInt("quID") == 0)
         {
-            transform.parent.SendMessage(PanelControl.FunName, "zoneListPanel");
+            transform.parent.SendMessage(DiPanControl.FunName, "zoneListPanel");
         }
 
         JingRuYouXi();
@@ -64,13 +64,13 @@ public class ButtonTOMain : MonoBehaviour
     void zone_click()
     {
         button_.collider.enabled = true;
-        transform.parent.SendMessage(PanelControl.FunName, "Panel_DengLu");
+        transform.parent.SendMessage(DiPanControl.FunName, "Panel_DengLu");
     }
     void Denglu()
     {
         mainFlag = true;
         button_.collider.enabled = true;
-        transform.parent.SendMessage(PanelControl.FunName, "Panel_DengLu");
+        transform.parent.SendMessage(DiPanControl.FunName, "Panel_DengLu");
     }
 
     void GamePanDuan(bool T)
@@ -96,7 +96,7 @@ public class ButtonTOMain : MonoBehaviour
 
         if (_renWuJueSe == 2002)
         {
-            transform.parent.SendMessage(PanelControl.FunName, "Panel_chuangjianjuese");
+            transform.parent.SendMessage(DiPanControl.FunName, "Panel_chuangjianjuese");
         }
         else if (_renWuJueSe == 2003)
         {

@@ -126,7 +126,7 @@ public class ColliderPut : MonoBehaviour {
 				// grab point under the finger.
 				btm.dic_point =Camera.main.ScreenToWorldPoint(Input.mousePosition)-transform.position;
 
-				if (hadbuild) {
+				if (hadbuild||btm.canBuild) {
 					// Frees the building's own cells before dragging, otherwise its old footprint
 					// would block placing it nearby.
 					btm.DeletBuild(占格数, nowVec);
@@ -194,7 +194,7 @@ public class ColliderPut : MonoBehaviour {
 		// A new, unconfirmed building is removed entirely on cancel; a placed one re-occupies its
 		// cells and is locked.
 		if (!hadbuild&&canmove) {
-			btm.DeletBuild(占格数,nowVec);
+			if (btm.canBuild) btm.DeletBuild(占格数,nowVec);
 			Destroy(gameObject);
 		} else {
 			btm.SaveBuild(占格数,nowVec);
@@ -214,7 +214,7 @@ public class ColliderPut : MonoBehaviour {
 				CancelSelect();	
 				bcollider.center = new Vector3(bcollider.center.x, bcollider.center.y, 10f);
 			} else {
-				btm.DeletBuild(占格数,nowVec);
+				if (btm.canBuild) btm.DeletBuild(占格数,nowVec);
 				Destroy(gameObject);
 			}
 			break;
@@ -238,6 +238,7 @@ public class ColliderPut : MonoBehaviour {
 					newHad.latitude = (int)nowVec.y;
 					newHad.updateTime = 6;
 					EsaySaveData.Instance.AddBuild (newHad);
+					CreatBuilding.ID = newHad.id;
 					// Local placement succeeds at once, so HadDone is called with true.
 					HadDone (true);
 					break;

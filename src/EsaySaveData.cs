@@ -270,6 +270,7 @@ public class EsaySaveData : MonoBehaviour
 			string[] m=message[i].Split(',');
 			userExp.Add(int.Parse(m[0]),int.Parse(m[1]));
 		}
+		UserBo.ub.userMaxExp=userExp[UserBo.ub.userLv];//当前等级的经验上限
 	}
 	#region 获取基地布局信息
 	/// <summary>
@@ -514,6 +515,7 @@ public class EsaySaveData : MonoBehaviour
 	/// </summary>
 	public void SaveUserGuns(){
 		string ms=string.Empty;
+		guns.Clear();//按枪库重建，卖掉的枪不再写入
 		foreach(int key in ConfigOfGunBase.UserGunType.Keys){
 			// gunContent is written as field 11 but GetUserGuns reads only up to field 10. A comma
 			// inside gunName or gunContent would shift every field after it.

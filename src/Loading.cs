@@ -179,6 +179,8 @@ public class Loading : MonoBehaviour
             // nowID has no entry.
             SceneName = GameInfo.DicGameInfo[LevelSelect.nowID].gameId.ToString();
             MessionControl.StartType = LevelSelect.nowID;
+            LevelSelect.exp = Reward.rewardExp[GameInfo.DicGameInfo[LevelSelect.nowID].rewardId].rewardNum;
+            LevelSelect.money = Reward.rewardCash[GameInfo.DicGameInfo[LevelSelect.nowID].rewardId].rewardNum;
             MessionControl.attackType = 1;
             if (UserGuns.fushouID != 0)
             {

@@ -104,7 +104,7 @@ public class MainMenu : MonoBehaviour
     {
         main.SetActive(false);
         Zhuce.SetActive(true);
-        Anchor.SendMessage(PanelControl.FunName, "Panel_DengLu");
+        Anchor.SendMessage(DiPanControl.FunName, "Panel_DengLu");
     }
 
 

@@ -319,10 +319,8 @@ public class MessionControl : MonoBehaviour {
 			if(itemPick.PickList[i].Id == StartType){
 				if(itemPick.PickList[i].Type == 7){
 					rand = Random.Range(0,100);
-					// P is taken from PickList. If itemPick is a class, setting Id and Count here
-					// also changes the shared PickList entry, so later runs match it by Id 1 and
-					// not by StartType.
-					itemPick P = itemPick.PickList[i];
+					// A fresh entry, so the shared PickList row keeps its stage Id.
+					itemPick P = new itemPick();
 					P.Id = 1;
 					P.Type = 7;
 					

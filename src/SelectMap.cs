@@ -121,7 +121,7 @@ public class SelectMap : MonoBehaviour
 		SelectMap.Getmoney = Reward.rewardCash[SelectMap.rewardid].rewardNum;
 		// The third value is 1 for a main mission and 2 for a side mission. The first is always
 		// the user's current drama ID, not the chosen one.
-		ChangeMenu.gameID = new int[]
+		ReadyInGame.gameID = new int[]
 		{
 			UserBo.ub.userDramaId,
 			UserBo.ub.userId,
@@ -143,7 +143,7 @@ public class SelectMap : MonoBehaviour
 		SelectMap.rewardid = GameInfo.DicGameInfo[(long)zhixianID].rewardId;
 		SelectMap.GetExp = Reward.rewardExp[SelectMap.rewardid].rewardNum;
 		SelectMap.Getmoney = Reward.rewardCash[SelectMap.rewardid].rewardNum;
-		ChangeMenu.gameID = new int[]
+		ReadyInGame.gameID = new int[]
 		{
 			UserBo.ub.userDramaId,
 			UserBo.ub.userId,

@@ -119,7 +119,7 @@ public class ZhuCeZhanHao : MonoBehaviour
 
 	private void Return_Click()
 	{
-		base.transform.parent.SendMessage(PanelControl.FunName, "Panel_DengLu");
+		base.transform.parent.SendMessage(DiPanControl.FunName, "Panel_DengLu");
 	}
 
 	/// <summary>
@@ -183,7 +183,7 @@ public class ZhuCeZhanHao : MonoBehaviour
 		// is not filled in.
 		PlayerPrefs.SetString("username", this.Zhaohao);
 		PlayerPrefs.DeleteKey("pwd");
-		base.transform.parent.SendMessage(PanelControl.FunName, "Panel_DengLu");
+		base.transform.parent.SendMessage(DiPanControl.FunName, "Panel_DengLu");
 		Debug.LogError("Panel_DengLuPanel_DengLuPanel_DengLu222 ");
 	}
 

@@ -25,7 +25,7 @@ public class ZoneClick : MonoBehaviour {
         ButtonTOMain.dic.Add(PlayerPrefs.GetInt("quID"), qu + quname);
         Debug.LogError("QuName       ::" + qu + quname);
         Debug.LogError("Panel_fenquPanel_fenquPanel_fenqu   " + PlayerPrefs.GetString("zoneUI"));
-        transform.parent.parent.SendMessage(PanelControl.FunName, "Panel_fenqu");
+        transform.parent.parent.SendMessage(DiPanControl.FunName, "Panel_fenqu");
 		
 	}
 }

@@ -10,7 +10,7 @@ public class ZoneListPanel : MonoBehaviour {
     void Start()
     {
         // As soon as this panel starts, it asks the parent controller to open Panel_fenqu.
-        transform.parent.SendMessage(PanelControl.FunName, "Panel_fenqu");
+        transform.parent.SendMessage(DiPanControl.FunName, "Panel_fenqu");
     }
     
     #region 底部按钮的处理

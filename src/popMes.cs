@@ -172,14 +172,14 @@ public class popMes : MonoBehaviour
         {
             // A sold gun that was equipped as zhushouId or fushouId is cleared, both in memory and
             // in PlayerPrefs, so it is not restored on the next launch.
-            if (ChangeMenu.gunId == ChangeWeaponMenu.zhushouId)
+            if (ChangeMenu.gunId == UserGuns.zhushouID)
             {
-                ChangeWeaponMenu.zhushouId = 0;
+                UserGuns.zhushouID = 0;
                 PlayerPrefs.SetInt("zhushouId", 0);
             }
-            else if (ChangeMenu.gunId == ChangeWeaponMenu.fushouId)
+            else if (ChangeMenu.gunId == UserGuns.fushouID)
             {
-                ChangeWeaponMenu.fushouId = 0;
+                UserGuns.fushouID = 0;
                 PlayerPrefs.SetInt("fushouId", 0);
             }
             ConfigOfGunBase.SallGun(ChangeMenu.gunId);

@@ -1,0 +1,1 @@
+public class HostTmp { public static void Main(){} }
