@@ -236,7 +236,7 @@ public class ColliderPut : MonoBehaviour {
 					newHad.buildLv = 1;
 					newHad.longitude = (int)nowVec.x;
 					newHad.latitude = (int)nowVec.y;
-					newHad.updateTime = 6;
+					newHad.updateTime = buildType == Type_.主建筑 ? 6 : 0;
 					EsaySaveData.Instance.AddBuild (newHad);
 					CreatBuilding.ID = newHad.id;
 					// Local placement succeeds at once, so HadDone is called with true.
@@ -264,6 +264,7 @@ public class ColliderPut : MonoBehaviour {
 			directionObj.SetActive(false);
 			suerObj.SetActive(false);
 			canmove = false;
+			clickStep = 0;
 			bcollider.center = new Vector3(bcollider.center.x, bcollider.center.y, 10f);
 			oldpoint = transform.localPosition;
 			btm.SaveBuild(占格数, nowVec);

@@ -31,18 +31,20 @@ public class XSZD : MonoBehaviour
 
 	void Update ()
 	{
-		if (step == 2 && small < step2.Length && step2 [small] != null && transform.FindChild ("2") != null)
-			transform.FindChild ("2").position = step2 [small].transform.position;
-		if (!cando)
-			return;
-		cando = false;
-		small++;
-		if (step != 2 || small >= step2.Length) {
-			JuQingList.SetJinDu (step);
-			UserBo.ub.guide = step + 1;
-			EsaySaveData.Instance.SaveUserInfo ();
-			gameObject.SetActive (false);
+		if (cando) {
+			cando = false;
+			small++;
+			if (step != 2 || small >= step2.Length) {
+				JuQingList.SetJinDu (step);
+				UserBo.ub.guide = step + 1;
+				EsaySaveData.Instance.SaveUserInfo ();
+				gameObject.SetActive (false);
+				return;
+			}
 		}
+		//提示跟着要点的物体走
+		if (step == 2 && step2 [small] != null && transform.FindChild ("2") != null)
+			transform.FindChild ("2").position = step2 [small].transform.position;
 	}
 
 	//弹窗回调的结果
