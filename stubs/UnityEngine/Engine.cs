@@ -108,6 +108,7 @@ namespace UnityEngine
 
 		internal static void Activate(Component c)
 		{
+			if (c is ParticleSystem ps && ps.playOnAwake && !c.destroyed) ps.Play(false);//粒子随物体激活开始播放
 			if (!(c is Behaviour b) || c.destroyed) return;
 			if (!b.awoken) { b.awoken = true; CallLife(b, "Awake"); }
 			if (b.isEnabled && !b.destroyed && b.go.activeInHierarchy) CallLife(b, "OnEnable");
