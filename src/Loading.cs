@@ -151,8 +151,8 @@ public class Loading : MonoBehaviour
     }
 
     /// <summary>
-    /// Advances both the stage id and the game id slot together. If stamina is short, SceneName
-    /// becomes "map" but no load is started here.
+    /// Advances both the stage id and the game id slot together. If stamina is short, the map is
+    /// loaded instead.
     /// </summary>
     private void NextGK()
     {
@@ -163,6 +163,7 @@ public class Loading : MonoBehaviour
             if (UserBo.ub.userPower < UserHpList.gameCostPower)
             {
                 SceneName = "map";
+                GoinMap(T: true);
             }
             else
             {
