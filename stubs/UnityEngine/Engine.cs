@@ -28,7 +28,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.tf.par == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); frameEnd.Clear();
 			Resources.registered.Clear(); Input.Clear(); Logs.Clear(); Exceptions.Clear(); QuitCalled = false;
-			Time.Reset(); Application.loadedLevelName = ""; Application.loadedLevel = 0; Application.openedURL = null;
+			Time.Reset(); Application.loadedLevelName = ""; Application.loadedLevel = 0; Application.openedURL = null; AudioListener.pause = false;
 			PlayerPrefs.Reload();
 		}
 
