@@ -125,6 +125,7 @@ public static class AssetBundleManager
                 {
                     return new List<AssetBundleRef_bravadex>();
                 }
+                _abList = (List<AssetBundleRef_bravadex>)new System.Xml.Serialization.XmlSerializer(typeof(List<AssetBundleRef_bravadex>)).Deserialize(new System.IO.StringReader(xmlString));
             }
             return _abList;
         }

@@ -362,7 +362,8 @@ public class ChatStoryPanel : MonoBehaviour
     {
         PopupPanel.BlackShow();
         yield return new WaitForSeconds(0.01f);
-        // The stage is picked through SelectMap.SceneID; chapID is not passed on from here.
+        // The stage is picked through SelectMap.SceneID, which holds the line's gameId (chapID).
+        SelectMap.SceneID = chapID;
         MessionControl.StartType = SelectMap.SceneID;
         Application.LoadLevel("attack");
     }
@@ -393,7 +394,7 @@ public class ChatStoryPanel : MonoBehaviour
     private IEnumerator goToWorld()
     {
         yield return new WaitForSeconds(0.01f);
-
+        gameObject.SetActive(false);
 
     }
 }

@@ -44,6 +44,14 @@ public class SocketReceive {
 				Arena.GetArena(v.Obj);
 			Jingjipaiming.lastTime = Convert.ToInt32(obj.GetNumber("lastTime"));
 			break;
+		case 24:
+			//商城应答带来的商品，按 id 替换
+			if(obj.GetArray("store") != null)
+				foreach(JSONValue v in obj.GetArray("store")){
+					StoreList.Dic.Remove(Convert.ToInt32(v.Obj.GetNumber("id")));
+					StoreList.ConventM(v.Obj);
+				}
+			break;
 		case 18:
 			UserBo.FriendsList.Clear();
 			foreach(JSONValue v in obj.GetArray("friends")){
@@ -88,6 +96,7 @@ public class SocketReceive {
 			if(EsaySaveData.Instance != null)
 				EsaySaveData.Instance.SaveUserInfo();
 		}
+		SetRecords(obj);
 		JSONArray ms = obj.GetArray("messages");
 		if(ms == null)
 			return;
@@ -98,6 +107,33 @@ public class SocketReceive {
 			m.fromUserName = v.Obj.GetString("fromUserName");
 			m.date = v.Obj.GetString("date");
 			GetMessage.DicMess[Convert.ToInt32(v.Obj.GetNumber("messageId"))] = m;
+		}
+	}
+
+	// 角色记录：新手进度、成就、技能槽、已有技能；应答带上哪张就替换哪张并存档
+	static void SetRecords(JSONObject obj){
+		EsaySaveData e = EsaySaveData.Instance;
+		JSONArray a = obj.GetArray("guide");
+		if(a != null){
+			foreach(JSONValue v in a){
+				JuQingList j = JuQingList.ConventM(v.Obj);
+				JuQingList.xszd[j.guideId] = j.isSuccess;
+			}
+			if(e != null) ES2.Save(JuQingList.xszd, e.path + "?tag=xszd");
+		}
+		if((a = obj.GetArray("achieve")) != null){
+			TagetList.TList.Clear();
+			foreach(JSONValue v in a) TagetList.ConventM(v.Obj);
+		}
+		if((a = obj.GetArray("slots")) != null){
+			SlotStatue.SList.Clear();
+			foreach(JSONValue v in a) SlotStatue.ConventM(v.Obj);
+			if(e != null) e.SaveSkillPlot();
+		}
+		if((a = obj.GetArray("skills")) != null){
+			UserHadSkill.UList.Clear();
+			foreach(JSONValue v in a) UserHadSkill.ConventM(v.Obj);
+			if(e != null) e.SaveHadSkills();
 		}
 	}
 
