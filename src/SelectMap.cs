@@ -104,6 +104,8 @@ public class SelectMap : MonoBehaviour
 		}
 		else
 		{
+			UserBo.ub.userVRmb -= ConfigOfGunBase.GunBase[SelectMap.TgunId].payGold;
+			EsaySaveData.Instance.SaveUserInfo();
 			ConfigOfGunBase.BuyGun(SelectMap.TgunId);
 			this.Tgun.SetActive(false);
 			SelectMap.TgunId = 0;

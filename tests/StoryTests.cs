@@ -125,7 +125,7 @@ public class StoryTests : GameTest
 		UserBo.ub.userVRmb = 29; m.SendMessage("BuyT");
 		Assert.Equal("你的金砖数量不足.", popup.text_.text); Assert.False(ConfigOfGunBase.UserGunType.ContainsKey(1003));
 		UserBo.ub.userVRmb = 30; m.SendMessage("BuyT");
-		Assert.False(m.Tgun.activeSelf); Assert.Equal(0, SelectMap.TgunId);
+		Assert.False(m.Tgun.activeSelf); Assert.Equal(0, SelectMap.TgunId); Assert.Equal(0, UserBo.ub.userVRmb);
 		ConfigOfGunBase.UserGunType.Clear(); EsaySaveData.Instance.GetUserGuns();
 		Assert.True(ConfigOfGunBase.UserGunType.ContainsKey(1003));
 		SelectMap.TgunId = 1004; m.Tgun.SetActive(true); m.SendMessage("CloseT");
