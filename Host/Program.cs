@@ -45,9 +45,7 @@ static class Program
 		var pop = Obj("Popup", null, false);
 		var pp = pop.AddComponent<PopupPanel>();
 		pp.window = Panel("PopupWindow", pop);
-		pp.text_ = Label("Text", pp.window);
-		pp.sureButton = Obj("Sure", pp.window);
-		pp.cancelButton = Obj("Cancel", pp.window);
+		pp.text_ = Label("Text", pp.window); pp.sureButton = Obj("Sure", pp.window); pp.cancelButton = Obj("Cancel", pp.window);
 		pop.SetActive(true);
 		var spin = Obj("Spinner", null, false);
 		spin.AddComponent<ShuJuQingQiu>().quan = Obj("Quan", spin);
@@ -63,10 +61,8 @@ static class Program
 		var uvp = upd.AddComponent<UpdateVersionPanel>();
 		uvp.lblSlider = Label("Percent", upd);
 		uvp.spSlider = Obj("Slider", upd).AddComponent<UISlider>();
-		uvp.tex = Label("Tex", upd);
-		uvp.mess = Label("Mess", upd);
-		uvp.loadings = Obj("Loadings", upd);
-		uvp.buttons = Obj("Buttons", upd, false);
+		uvp.tex = Label("Tex", upd); uvp.mess = Label("Mess", upd);
+		uvp.loadings = Obj("Loadings", upd); uvp.buttons = Obj("Buttons", upd, false);
 		uvp.setup = (TextAsset)Resources.Load("setup");
 		uvp.gameact = act.transform;
 		var login = Panel("Panel_DengLu", anchor);
@@ -79,9 +75,7 @@ static class Program
 		var role = create.AddComponent<CreateRole>();
 		role.Renwu = Obj("Renwu", create).AddComponent<UITexture>();
 		role.nameText = Label("Name", create);
-		role.chuanJian = create;
-		role.fengQu = login;
-		role.GameAct = act.transform;
+		role.chuanJian = create; role.fengQu = login; role.GameAct = act.transform;
 		var reg = Panel("Panel_zhuce", anchor);
 		var zc = reg.AddComponent<ZhuCeZhanHao>();
 		zc.Label_ = new UILabel[6];
@@ -92,23 +86,13 @@ static class Program
 		// the main menu and its HUD
 		var main = Panel("main", null);
 		var menu = main.AddComponent<MainMenu>();
-		menu.main = main;
-		menu.Zhuce = zhuce;
-		menu.Anchor = anchor;
+		menu.main = main; menu.Zhuce = zhuce; menu.Anchor = anchor;
 		var hud = main.AddComponent<MainMessage>();
-		hud.username = Label("UserName", main);
-		hud.level = Label("Level", main);
-		hud.money = Label("Money", main);
-		hud.gold = Label("Gold", main);
-		hud.expnum = Label("Exp", main);
-		hud.tiligeshu = Label("Power", main);
+		hud.username = Label("UserName", main); hud.level = Label("Level", main); hud.money = Label("Money", main);
+		hud.gold = Label("Gold", main); hud.expnum = Label("Exp", main); hud.tiligeshu = Label("Power", main);
 		hud.daojishi = Label("Countdown", main);
-		logic.updateVersion = uvp;
-		logic.Zhuce = zhuce;
-		logic.main = main;
-		anchor.SetActive(true);
-		upd.SetActive(true);
-		act.SetActive(true);
+		logic.updateVersion = uvp; logic.Zhuce = zhuce; logic.main = main;
+		anchor.SetActive(true); upd.SetActive(true); act.SetActive(true);
 
 		if (!Run(() => login.activeInHierarchy, 10)) { Console.WriteLine("the login panel did not open"); return; }
 		Console.WriteLine("setup processed: " + ConfigOfGunBase.GunBase.Count + " guns, " + JunXian.junxian.Count + " ranks, "
