@@ -149,7 +149,6 @@ public class StoreItem : MonoBehaviour {
 				UserBo.ub.userVRmb-= StoreList.Dic[id].gold;
 				StoreList.Dic.Remove(id);
 				transform.parent.parent.parent.SendMessage("HadGetMes",true);
-				transform.parent.parent.parent.SendMessage("AskMes");
 				break;
 			case 5:
 				UserBo.ub.userMoney+= StoreList.Dic[id].count;
