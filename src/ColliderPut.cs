@@ -525,17 +525,13 @@ public class ColliderPut : MonoBehaviour {
 
 	void HadSpeedBuild(bool T){
 		if (T) {
+			//每剩30秒（不足30秒按30秒）一金砖，与加速提示一致
+			UserBo.ub.userVRmb -= (TimeCunt + 29) / 30;
+			EsaySaveData.Instance.SaveUserInfo ();
 			TimeCunt = 0;
 			
 			Debug.Log("加速建筑");
 
-			try {
-				// The key is rebuilt from the current level; a missing entry or null user leaves
-				// money unchanged instead of stopping the speed-up.
-				UserBo.ub.userVRmb -=BuildList.BList[BuildList.BList [key].buildId+""+nowLV].updateGold;
-			} catch {
-				
-			}
 			XSZD.cando = true;
 		}
 	}
@@ -596,6 +592,7 @@ public class ColliderPut : MonoBehaviour {
 	void HadSellBuild(bool T){
 		if (T) {
 			UserBo.ub.userVRmb += BuildList.BList [key].price;
+			EsaySaveData.Instance.SaveUserInfo ();
 			EsaySaveData.Instance.DeletBuild (ID);
 			btm.DeletBuild (占格数, nowVec);
 			Destroy (gameObject);

@@ -165,7 +165,7 @@ public class CreatBuilding : MonoBehaviour
 		yield return new WaitForSeconds(2); 
 		// A camp level that differs from the one last stored means it rose while away. The popup
 		// shows once, then the new level is saved.
-		if (PlayerPrefs.GetInt ("buildLv") != CreatBuilding.buildLv) {
+		if (PlayerPrefs.GetInt ("buildLv", 1) != CreatBuilding.buildLv) {
 			ShowBuildHadUp();
 				PlayerPrefs.SetInt ("buildLv", CreatBuilding.buildLv);
 		} 	backButton.collider.enabled = true;
