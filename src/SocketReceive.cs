@@ -65,11 +65,9 @@ public class SocketReceive {
 		case 303:
 			JSONArray ids = obj.GetArray("playerId");
 			JSONArray names = obj.GetArray("playerName");
-			foreach(Team3rd t in UnityEngine.Object.FindObjectsOfType<Team3rd>()){
-				for(int i = 0; i < t.playerId.Length; i++){
-					t.playerId[i] = i < ids.Length ? Convert.ToInt32(ids[i].Number) : 0;
-					t.playerName[i] = i < names.Length ? names[i].Str : string.Empty;
-				}
+			for(int i = 0; i < Team3rd.teamId.Length; i++){
+				Team3rd.teamId[i] = i < ids.Length ? Convert.ToInt32(ids[i].Number) : 0;
+				Team3rd.teamName[i] = i < names.Length ? names[i].Str : string.Empty;
 			}
 			break;
 		}
