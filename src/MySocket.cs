@@ -18,11 +18,11 @@ public class MySocket {
 	// 发一行请求，读回一行应答；连不上或超时返回 null
 	public static string Send(string line){
 		string host = PlayerPrefs.GetString("serverHost");
-		if(string.IsNullOrEmpty(host))
-			host = "127.0.0.1";
 		int port = PlayerPrefs.GetInt("serverPort");
-		if(port <= 0)
-			port = 9527;
+		if(string.IsNullOrEmpty(host) || port <= 0){
+			Debug.LogError("未设置服务器地址 serverHost / serverPort");
+			return null;
+		}
 		// 旧连接断了就重连一次
 		for(int i = 0; i < 2; i++){
 			bool old = client != null && host == nowHost && port == nowPort;

@@ -4,7 +4,6 @@ using Boomlagoon.JSON;
 using System;
 
 public class SocketReceive {
-	// @NETWORK: the network helper's members go here (result, userMoonId, issucceed, zhuceresult, reply parsing)
 	public static bool result;//收到应答
 	public static int userMoonId;//2002 无角色，2003 有角色
 	public static bool issucceed;
@@ -57,7 +56,7 @@ public class SocketReceive {
 			foreach(JSONValue v in obj.GetArray("friends")){
 				UserBo f = new UserBo();
 				f.userId = Convert.ToInt32(v.Obj.GetNumber("userId"));
-				f.userName = f.name = v.Obj.GetString("userName");
+				f.userName = v.Obj.GetString("userName");
 				f.userLv = Convert.ToInt32(v.Obj.GetNumber("userLv"));
 				UserBo.FriendsList[f.userId] = f;
 			}
@@ -89,7 +88,7 @@ public class SocketReceive {
 			if(UserBo.ub == null)
 				UserBo.ub = new UserBo();
 			UserBo.ub.userId = Convert.ToInt32(u.GetNumber("userId"));
-			UserBo.ub.userName = UserBo.ub.name = u.GetString("userName");
+			UserBo.ub.userName = u.GetString("userName");
 			UserBo.ub.userLv = Math.Max(UserBo.ub.userLv, Convert.ToInt32(u.GetNumber("userLv")));
 			if(EsaySaveData.Instance != null)
 				EsaySaveData.Instance.SaveUserInfo();
@@ -135,7 +134,6 @@ public class SocketReceive {
 		}
 	}
 
-	// @CONFIG: DealMSG6 is written by the config-table helper
 	/// <summary>
 	/// 6号接口：解析配置数据（setup.txt），每张表一个数组，每行交给该表的 ConventM；旧表先清空
 	/// </summary>
