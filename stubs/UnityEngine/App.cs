@@ -167,26 +167,11 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
-	}
-
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> nextDown = new HashSet<KeyCode>(), nextUp = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static readonly List<Touch> touchList = new List<Touch>();
 		public static Vector3 mousePosition { get; set; }
-		public static int touchCount => touchList.Count;
-		public static Touch GetTouch(int index) => touchList[index];
-		public static void SetTouches(params Touch[] t) { touchList.Clear(); touchList.AddRange(t); }
-		public static void SetAxis(string name, float value) => axes[name] = value;
-		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
 		public static void SetKey(KeyCode key, bool pressed)
 		{
 			if (pressed == keys.Contains(key)) return;
@@ -206,7 +191,7 @@ namespace UnityEngine
 		{
 			down.Clear(); up.Clear(); down.UnionWith(nextDown); up.UnionWith(nextUp); nextDown.Clear(); nextUp.Clear();
 		}
-		internal static void Clear() { keys.Clear(); down.Clear(); up.Clear(); nextDown.Clear(); nextUp.Clear(); axes.Clear(); touchList.Clear(); mousePosition = Vector3.zero; }
+		internal static void Clear() { keys.Clear(); down.Clear(); up.Clear(); nextDown.Clear(); nextUp.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public enum KeyCode
@@ -235,8 +220,6 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Label(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, string text, GUIStyle style) { }
 		public static bool Button(Rect position, string text) => false;
 		public static bool Button(Rect position, string text, GUIStyle style) => false;
 		public static bool Button(Rect position, Texture image) => false;

@@ -37,10 +37,8 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
-		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static Object[] FindObjectsOfType(Type type) =>
 			Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => type.IsInstanceOfType(g) ? new Object[] { g } : (IEnumerable<Object>)g.components.Where(c => !c.destroyed && type.IsInstanceOfType(c))).ToArray();
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	}
 
@@ -114,10 +112,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 0);
 		public void SendMessage(string methodName, SendMessageOptions options) => Engine.Message(this, methodName, null, false, options, 0);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.Message(this, methodName, value, true, options, 0);
-		public void SendMessageUpwards(string methodName) => Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, -1);
-		public void SendMessageUpwards(string methodName, object value) => Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, -1);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => Engine.Message(this, methodName, null, false, options, -1);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => Engine.Message(this, methodName, value, true, options, -1);
 		public void BroadcastMessage(string methodName) => Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 1);
 		public void BroadcastMessage(string methodName, object value) => Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 1);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.Message(this, methodName, null, false, options, 1);
@@ -174,9 +168,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => go?.SendMessage(methodName, value);
 		public void SendMessage(string methodName, SendMessageOptions options) => go?.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => go?.SendMessage(methodName, value, options);
-		public void SendMessageUpwards(string methodName) => go?.SendMessageUpwards(methodName);
-		public void SendMessageUpwards(string methodName, object value) => go?.SendMessageUpwards(methodName, value);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => go?.SendMessageUpwards(methodName, value, options);
 		public void BroadcastMessage(string methodName) => go?.BroadcastMessage(methodName);
 		public void BroadcastMessage(string methodName, object value) => go?.BroadcastMessage(methodName, value);
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => go?.BroadcastMessage(methodName, value, options);
@@ -222,14 +213,11 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, at = Time.timeD + time, repeat = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.owner == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
-		public bool IsInvoking() => Engine.invokes.Any(p => p.owner == this);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(p => p.owner == this && p.method == methodName);
 	}
 
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner; internal string method; internal IEnumerator root;
