@@ -20,7 +20,7 @@ public class BattleTests : GameTest
 		MessionControl.AutoFightTime = autoTime;
 		foreach (var id in new[] { 1, 2 })
 		{
-			var z = Obj("z" + id); z.tag = "Enemy"; z.AddComponent<EnemyControl>().enabled = false;
+			var z = Obj("z" + id); z.tag = "Enemy"; z.AddComponent<EnemyControl>().enabled = false; z.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
 			Resources.Register("zembines/" + id, z);
 		}
 		var stage = Obj("stage");
@@ -86,19 +86,19 @@ public class BattleTests : GameTest
 		Scene();
 		UserBo.ub.userExp = 50;
 		SlotStatue.SList[1].skillId = 1; SlotStatue.SList[1].count = 3; UserHadSkill.UList[1].count = 3;
+		// 开打时显示的准星开枪；玩家把准星拖到最前面那只僵尸上
+		var fire = mc.zhunxin.AddComponent<LuQiFire>(); mc.zhunxin.AddComponent<LineRenderer>(); mc.zhunxin.AddComponent<AudioSource>();
+		fire.Mycamera = Add<Camera>("cam", pc.gameObject); fire.Mycamera.gameObject.AddComponent<Animation>();
+		fire.jiatelin = Add<Animation>("jtl").transform; fire.part = Obj("part"); fire.blood = Obj("blood");
 		Play();
 		Skills.AllSkillUsed[1] = 2;//本局用了两个血包
-		int kills = 0;
 		Assert.True(Engine.RunUntil(() =>
 		{
-			foreach (var e in Object.FindObjectsOfType<EnemyControl>().Where(e => e.enabled && e.Life > 0))
-			{
-				Assert.True(e.transform.position.z > 0);
-				e.SendMessage("BeHert", e.Life); kills++;
-			}
+			var e = Object.FindObjectsOfType<EnemyControl>().FirstOrDefault(e => e.enabled);
+			if (e) { var v = fire.Mycamera.WorldToViewportPoint(e.transform.position); fire.transform.localPosition = new Vector3((v.x - 0.5f) * Screen.width, (v.y - 0.5f) * Screen.height, 0); }
 			return mc.Game_Over.activeSelf;
 		}, 40));
-		Assert.Equal(5, kills);
+		Assert.Equal(0, MessionJiShi.overDesNum); Assert.True(fire.part.activeSelf);
 		Assert.True(rs.win.activeSelf); Assert.False(rs.lose.activeSelf); Assert.Equal("5", rs.killShow.text);
 		Assert.Equal(2, ES2.Load<int>("BaseData?tag=userLv"));
 		Assert.Equal(10, ES2.Load<int>("BaseData?tag=userExp"));

@@ -106,17 +106,28 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Vector3 origin, Vector3 direction) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = default; return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = default; return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { hit = default; return false; }
-		public static bool Raycast(Ray ray) => false;
-		public static bool Raycast(Ray ray, float distance) => false;
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = default; return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Cast(origin, direction, distance, out _);
+		public static bool Raycast(Ray ray, out RaycastHit hit) => Cast(ray.origin, ray.direction, Mathf.Infinity, out hit);
+
+		// The nearest enabled box on an active object that the ray meets within distance; boxes are axis-aligned.
+		static bool Cast(Vector3 origin, Vector3 direction, float distance, out RaycastHit hit)
+		{
+			hit = default; var d = direction.normalized;
+			foreach (var g in Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray())
+				foreach (var b in g.GetComponents<BoxCollider>().Where(b => b.enabled))
+				{
+					var c = b.transform.position + b.center; var h = Vector3.Scale(b.size, b.transform.lossyScale) / 2;
+					float near = 0, far = hit.collider == null ? distance : hit.distance;
+					foreach (var (o, v, lo, hi) in new[] { (origin.x, d.x, c.x - Math.Abs(h.x), c.x + Math.Abs(h.x)), (origin.y, d.y, c.y - Math.Abs(h.y), c.y + Math.Abs(h.y)), (origin.z, d.z, c.z - Math.Abs(h.z), c.z + Math.Abs(h.z)) })
+					{
+						if (v == 0) { if (o < lo || o > hi) far = -1; continue; }
+						float t1 = (lo - o) / v, t2 = (hi - o) / v;
+						near = Math.Max(near, Math.Min(t1, t2)); far = Math.Min(far, Math.Max(t1, t2));
+					}
+					if (near <= far) hit = new RaycastHit { point = origin + d * near, distance = near, collider = b };
+				}
+			return hit.collider != null;
+		}
 	}
 
 	public class Camera : Behaviour
