@@ -69,6 +69,15 @@ public class SocketReceive {
 					ConfigOfGunBase.FriendGunDic[id] = ConfigOfGunBase.GunBase[id];
 			}
 			break;
+		case 23:
+		case 32:
+			//买卖枪成功：服务器算出的钱，存档
+			if(issucceed){
+				UserBo.ub.userMoney = Convert.ToInt32(obj.GetNumber("userMoney"));
+				if(EsaySaveData.Instance != null)
+					EsaySaveData.Instance.SaveUserInfo();
+			}
+			break;
 		case 303:
 			JSONArray ids = obj.GetArray("playerId");
 			JSONArray names = obj.GetArray("playerName");

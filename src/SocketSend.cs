@@ -54,9 +54,9 @@ public class SocketSend {
 	public static void SendMSG_18(string name, int userId, int type, int page){
 		Send(18, "name", name, "userId", userId, "type", type, "page", page);
 	}
-	//买枪
+	//买枪（带上玩家的钱，服务器算出新的钱）
 	public static void SendMSG_23_gunBuy(int gunId, int userId){
-		Send(23, "gunId", gunId, "userId", userId);
+		Send(23, "gunId", gunId, "userId", userId, "userMoney", UserBo.ub.userMoney);
 	}
 	//商城
 	public static void SendMSG_24_Mall(int userId, int type){
@@ -64,7 +64,7 @@ public class SocketSend {
 	}
 	//卖枪
 	public static void SendMSG_32_gunSell(int gunId, int userId){
-		Send(32, "gunId", gunId, "userId", userId);
+		Send(32, "gunId", gunId, "userId", userId, "userMoney", UserBo.ub.userMoney);
 	}
 	//创建角色
 	public static void SendMSG_101(string deviceId, string userName, string systemName, string systemVersion){

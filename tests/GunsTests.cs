@@ -128,24 +128,22 @@ public class GunsTests : NetTest
 	}
 
 	[Fact]
-	public void BuyAddsTheGunOnlyWhenTheServerAgrees()
+	public void BuyPaysThePriceOnlyWhenTheMoneyCoversItAndSellingGivesHalfBack()
 	{
-		S.SetGunPrice(1003, 1500);
-		S.SetGunPrice(1004, 5000);
 		var p = Pm();
-		ChangeMenu.gunId = 1003;
-		p.Shw("购买？", 4);
-		p.SendMessage("Sure");
-		Engine.Step(3);
+		void Sure(int gunId, int type) { ChangeMenu.gunId = gunId; p.Shw("确认？", type); p.SendMessage("Sure"); Engine.Step(3); }
+		Sure(1003, 4);
 		Assert.True(ConfigOfGunBase.UserGunType.ContainsKey(1003) && ChangeMenu.buyFlag);
 		Assert.Equal(new[] { 1003 }, S.GunsOf(Me));
 		Assert.False(p.gameObject.activeSelf);
+		Assert.Equal((500, 500), (UserBo.ub.userMoney, ES2.Load<int>("BaseData?tag=userMoney")));
 		ChangeMenu.buyFlag = false;
-		ChangeMenu.gunId = 1004;
-		p.Shw("购买？", 4);
-		p.SendMessage("Sure");
-		Engine.Step(3);
+		Sure(1004, 4);//5000 买不起
 		Assert.False(ConfigOfGunBase.UserGunType.ContainsKey(1004) || ChangeMenu.buyFlag || p.gameObject.activeSelf);
+		Assert.Equal((500, 500), (UserBo.ub.userMoney, ES2.Load<int>("BaseData?tag=userMoney")));
+		Sure(1003, 3);
+		Assert.Empty(S.GunsOf(Me));
+		Assert.Equal((1250, 1250), (UserBo.ub.userMoney, ES2.Load<int>("BaseData?tag=userMoney")));
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public abstract class NetTest : GameTest, IDisposable
 		LoadGame();
 		PlayerPrefs.SetString("serverHost", "127.0.0.1");
 		PlayerPrefs.SetInt("serverPort", S.Port);
-		Me = UserBo.ub.userId = S.AddRole(Acc = S.AddAccount("me", "p"), "Me", 3, 2000);
+		Me = UserBo.ub.userId = S.AddRole(Acc = S.AddAccount("me", "p"), "Me", 3);
 		Pop = Make<PopupPanel>("Popup", p => { var g = p.gameObject; p.window = Obj("w", g); p.text_ = Label("t", g); p.sureButton = Obj("s", g); p.cancelButton = Obj("c", g); });
 	}
 

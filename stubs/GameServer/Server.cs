@@ -16,7 +16,7 @@ namespace GameServer
 {
 	public class Server
 	{
-		class Role { public int AccountId, UserId, Level, Money, Rank, Challenges; public string Name, DeviceId = ""; public List<int> Guns = new List<int>(), Friends = new List<int>(); public List<int[]> Builds = new List<int[]>(); }
+		class Role { public int AccountId, UserId, Level, Rank, Challenges; public string Name, DeviceId = ""; public List<int> Guns = new List<int>(), Friends = new List<int>(); public List<int[]> Builds = new List<int[]>(); }
 		class Mess { public int Id, Type, FromId; public string Text, Date; }
 		class Session { public int AccountId = -1; }
 
@@ -26,7 +26,8 @@ namespace GameServer
 		readonly object gate = new object();
 		readonly Dictionary<string, (int id, string pwd)> accounts = new Dictionary<string, (int, string)>();
 		readonly List<Role> roles = new List<Role>();
-		readonly Dictionary<int, int> prices = new Dictionary<int, int>();
+		// 枪价：游戏自带配置 Resources/setup.txt 里 GunBase 的 payMoney
+		static readonly Dictionary<int, int> prices = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "setup.txt")))["GunBase"].AsArray().ToDictionary(g => (int)g["gunId"], g => (int)g["payMoney"]);
 		readonly Dictionary<int, List<Mess>> inbox = new Dictionary<int, List<Mess>>();
 		readonly Dictionary<(int, int), int[]> teams = new Dictionary<(int, int), int[]>();
 		readonly List<TcpClient> clients = new List<TcpClient>();
@@ -57,9 +58,8 @@ namespace GameServer
 
 		// 测试用的种子数据
 		public int AddAccount(string name, string pwd) { lock (gate) { int id = nextAccount++; accounts[name] = (id, pwd); return id; } }
-		public int AddRole(int accountId, string name, int level = 1, int money = 0) { lock (gate) return NewRole(accountId, name, level, money).UserId; }
+		public int AddRole(int accountId, string name, int level = 1) { lock (gate) return NewRole(accountId, name, level).UserId; }
 		public void AddGun(int userId, int gunId) { lock (gate) Find(userId).Guns.Add(gunId); }
-		public void SetGunPrice(int gunId, int price) { lock (gate) prices[gunId] = price; }
 		public void AddFriend(int userId, int friendId) { lock (gate) { Find(userId).Friends.Add(friendId); Find(friendId).Friends.Add(userId); } }
 		public int AddMessage(int toUserId, int fromUserId, int type, string text) { lock (gate) return Post(toUserId, fromUserId, type, text); }
 		public void SetTeam(int userId, int missionId, params int[] members) { lock (gate) teams[(userId, missionId)] = members; }
@@ -67,9 +67,9 @@ namespace GameServer
 		public IReadOnlyList<int> GunsOf(int userId) { lock (gate) return Find(userId).Guns.ToList(); }
 
 		Role Find(int userId) => roles.FirstOrDefault(r => r.UserId == userId);
-		Role NewRole(int accountId, string name, int level, int money)
+		Role NewRole(int accountId, string name, int level)
 		{
-			var r = new Role { AccountId = accountId, UserId = nextUser++, Name = name, Level = level, Money = money, Rank = roles.Count + 1 };
+			var r = new Role { AccountId = accountId, UserId = nextUser++, Name = name, Level = level, Rank = roles.Count + 1 };
 			roles.Add(r);
 			return r;
 		}
@@ -149,7 +149,7 @@ namespace GameServer
 					string rn = (string)q["userName"];
 					if (s.AccountId < 0) s.AccountId = nextAccount++;
 					if (roles.Any(r => r.Name == rn && r != me)) { a["issucceed"] = false; break; }
-					if (me == null) me = NewRole(s.AccountId, rn, 1, 0);
+					if (me == null) me = NewRole(s.AccountId, rn, 1);
 					me.DeviceId = (string)q["deviceId"];
 					a["user"] = UserJson(me);
 					break;
@@ -160,21 +160,21 @@ namespace GameServer
 				case 24: // 商城：已有的枪
 					a["guns"] = Ids(Find((int)q["userId"])?.Guns);
 					break;
-				case 23: // 买枪：已有或钱不够则拒绝
+				case 23: // 买枪：玩家的钱随请求带来；已有、配置里没有或钱不够则拒绝
 				{
-					Role r = Find((int)q["userId"]); int gun = (int)q["gunId"];
-					int price = prices.TryGetValue(gun, out int p) ? p : 0;
-					bool can = r != null && !r.Guns.Contains(gun) && r.Money >= price;
-					if (can) { r.Money -= price; r.Guns.Add(gun); }
-					a["issucceed"] = can; a["gunId"] = gun; a["userMoney"] = r?.Money ?? 0;
+					Role r = Find((int)q["userId"]); int gun = (int)q["gunId"], money = (int)q["userMoney"];
+					int price = prices.GetValueOrDefault(gun, int.MaxValue);
+					bool can = r != null && !r.Guns.Contains(gun) && money >= price;
+					if (can) { money -= price; r.Guns.Add(gun); }
+					a["issucceed"] = can; a["gunId"] = gun; a["userMoney"] = money;
 					break;
 				}
 				case 32: // 卖枪：有才可卖，退回半价
 				{
-					Role r = Find((int)q["userId"]); int gun = (int)q["gunId"];
+					Role r = Find((int)q["userId"]); int gun = (int)q["gunId"], money = (int)q["userMoney"];
 					bool can = r != null && r.Guns.Remove(gun);
-					if (can) r.Money += (prices.TryGetValue(gun, out int p) ? p : 0) / 2;
-					a["issucceed"] = can; a["gunId"] = gun; a["userMoney"] = r?.Money ?? 0;
+					if (can) money += prices.GetValueOrDefault(gun) / 2;
+					a["issucceed"] = can; a["gunId"] = gun; a["userMoney"] = money;
 					break;
 				}
 				case 103: // 竞技场排名
