@@ -13,6 +13,10 @@ public class start_logic : MonoBehaviour {
 
 	void Start(){
 		_audio2 = audio;
+		//第一次启动：声音和音乐默认打开，已有的设置不动
+		foreach(string key in new string[]{"Sound", "Music"})
+			if(!PlayerPrefs.HasKey(key))
+				PlayerPrefs.SetString(key, "FlagTrue");
 		EsaySaveData.Init();
 		updateVersion.MyStart();
 	}

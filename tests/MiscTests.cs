@@ -8,7 +8,7 @@ using Xunit;
 
 public class MiscTests : GameTest
 {
-	class Rec : MonoBehaviour { public List<string> got = new List<string>(); void CON() => got.Add("CON"); void Reward() => got.Add("Reward"); }
+	class Rec : MonoBehaviour { public List<string> got = new List<string>(); void Reward() => got.Add("Reward"); }
 
 	[Fact]
 	public void ShareSignsInSharesAndShowsTheAnswer()
@@ -24,7 +24,7 @@ public class MiscTests : GameTest
 		go.SetActive(true); Engine.Step();
 		Assert.Equal(Color.gray, s.sprites[1].color);
 		go.SendMessage("SendSinaWeibo", 1); Engine.Step(2);
-		Assert.True(TencentWeibo.instance.IsBinded); Assert.Equal(Vector3.zero, fx.localPosition);
+		Assert.True(TencentWeibo.instance.IsBinded); Assert.Equal(Vector3.zero, fx.localPosition); Assert.Equal("", s.labels[3].text);
 		Assert.Equal((Color.white, Color.gray), (s.sprites[1].color, s.sprites[0].color));
 		go.SendMessage("SendSinaWeibo", 1);
 		Assert.Equal(("腾讯微博", "tencentweibo", Vector3.one), (s.labels[0].text, s.weiboicon.spriteName, fx.localPosition));
@@ -122,9 +122,11 @@ public class MiscTests : GameTest
 		Assert.Equal(("宝箱", "钞票", "金钱：500"), (rc.labels[0].text, rc.labels[1].text, rc.labels[2].text));
 		row.SendMessage("Reward_Click"); Assert.Equal(7, DipanRewardsContents.rewardID); Assert.Equal(new[] { "Reward" }, rec.got);
 		var info = Add<DipanInfo>("info"); info.main = Obj("main"); info.SendMessage("close"); Assert.False(info.main.activeSelf);
-		var w = Add<wangluo>("w"); w.my = Obj("dlg"); w.ALL = top;
-		w.SendMessage("Cancel"); Assert.False(w.my.activeSelf); Assert.Single(rec.got);
-		w.my.SetActive(true); w.SendMessage("sure"); Assert.False(w.my.activeSelf); Assert.Equal("CON", rec.got[1]);
+		var chong = Obj("ChongZhi", null, false); chong.AddComponent<ChongZhi>().Loading = Obj("l", chong); chong.SetActive(true);
+		var w = Add<wangluo>("w"); w.my = Obj("dlg"); w.ALL = chong;
+		bool Settings() => Engine.Logs.Any(l => l.Contains("currentActivity.startActivity(android.content.Intent(java.lang.String(android.settings.SETTINGS)))"));
+		w.SendMessage("Cancel"); Assert.False(w.my.activeSelf || Settings());
+		w.my.SetActive(true); w.SendMessage("sure"); Assert.False(w.my.activeSelf); Assert.True(Settings());//打开手机的网络设置
 		var z = Add<zhifubao>("z"); z.Targ = z.transform;
 		Click(z.gameObject); z.SendMessage("ZhifuResult", "9000"); z.SendMessage("OnGUI");
 		Assert.Equal("9000", typeof(zhifubao).GetField("str", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(z)); // OnGUI 显示的文字

@@ -59,6 +59,7 @@ public class StartTests : GameTest
 		Assert.Equal(new[] { 1, 0, 0, 0 }, SlotStatue.SList.Values.Select(s => s.isUnlock));
 		Assert.Equal(1, Assert.Single(UserHadSkill.UList).Value.count);
 		Assert.Equal(1, Assert.Single(UserGunParts.ulist).Key);
+		Assert.Equal(("FlagTrue", "FlagTrue"), (PlayerPrefs.GetString("Sound"), PlayerPrefs.GetString("Music")));//声音、音乐打开
 		act.SendMessage("ShowMenu");
 		Engine.Step(2);
 		Assert.False(zhuce.activeSelf);
@@ -73,6 +74,7 @@ public class StartTests : GameTest
 		Scene();
 		HadBuildList.HList[0].longitude = 10;
 		EsaySaveData.Instance.SaveMapData();
+		PlayerPrefs.SetString("Music", "FlagFalse");
 		// 新进程：静态量与引擎复位，同一存档目录
 		using (new StartTests())
 		{
@@ -83,6 +85,7 @@ public class StartTests : GameTest
 			Assert.Equal(4, SlotStatue.SList.Count);
 			Assert.Single(UserHadSkill.UList);
 			Assert.True(login.activeInHierarchy);
+			Assert.Equal(("FlagTrue", "FlagFalse"), (PlayerPrefs.GetString("Sound"), PlayerPrefs.GetString("Music")));
 		}
 	}
 

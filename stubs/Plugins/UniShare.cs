@@ -1,4 +1,4 @@
-// Stands in for the UniShare share SDK: each platform signs in on Authorize and answers Share through OnCallBack on the next frame.
+// Stands in for the UniShare share SDK: each platform signs in (binds) on Authorize, and answers only Share through OnCallBack on the next frame.
 public static class UniShare
 {
 	public enum ReturnType { REQUEST_COMPLETE, REQUEST_FAILED, NOT_AUTHORIZED }
@@ -18,7 +18,7 @@ public abstract class OpenPlatformBase
 	public bool IsBinded { get; private set; }
 	protected abstract UniShare.PlatformType Platform { get; }
 
-	public void Authorize() { IsBinded = true; Answer(UniShare.ReturnType.REQUEST_COMPLETE, "authorized"); }
+	public void Authorize() { IsBinded = true; }
 	public void Logout() { IsBinded = false; }
 	// 已登录且内容非空才分享成功
 	public void Share(string text)

@@ -251,15 +251,19 @@ namespace UnityEngine
 		public static string uniqueIdentifier => SystemInfo.deviceUniqueIdentifier;
 	}
 
+	// The device's Java side: there is none here, so a call does nothing but log what was asked; an object field comes back as such an object.
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) => default;
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) => default;
+		readonly string name;
+		public AndroidJavaObject(string className, params object[] args) { name = args.Length == 0 ? className : className + "(" + string.Join(", ", args) + ")"; }
+		public override string ToString() => name;
+		T Log<T>(string methodName, object[] args) { Debug.Log("Android: " + name + "." + methodName + "(" + string.Join(", ", args) + ")"); return default; }
+		public void Call(string methodName, params object[] args) => Log<object>(methodName, args);
+		public T Call<T>(string methodName, params object[] args) => Log<T>(methodName, args);
+		public void CallStatic(string methodName, params object[] args) => Log<object>(methodName, args);
+		public T CallStatic<T>(string methodName, params object[] args) => Log<T>(methodName, args);
 		public T Get<T>(string fieldName) => default;
-		public T GetStatic<T>(string fieldName) => default;
+		public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name + "." + fieldName) : default;
 		public void Set<T>(string fieldName, T val) { }
 		public void SetStatic<T>(string fieldName, T val) { }
 		public void Dispose() { }
