@@ -116,9 +116,10 @@ namespace UnityEngine
 			foreach (var g in Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray())
 				foreach (var b in g.GetComponents<BoxCollider>().Where(b => b.enabled))
 				{
-					var c = b.transform.position + b.center; var h = Vector3.Scale(b.size, b.transform.lossyScale) / 2;
+					var c = b.transform.position + b.center; var s = Vector3.Scale(b.size, b.transform.lossyScale);
+					var h = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2; Vector3 min = c - h, max = c + h;
 					float near = 0, far = hit.collider == null ? distance : hit.distance;
-					foreach (var (o, v, lo, hi) in new[] { (origin.x, d.x, c.x - Math.Abs(h.x), c.x + Math.Abs(h.x)), (origin.y, d.y, c.y - Math.Abs(h.y), c.y + Math.Abs(h.y)), (origin.z, d.z, c.z - Math.Abs(h.z), c.z + Math.Abs(h.z)) })
+					foreach (var (o, v, lo, hi) in new[] { (origin.x, d.x, min.x, max.x), (origin.y, d.y, min.y, max.y), (origin.z, d.z, min.z, max.z) })
 					{
 						if (v == 0) { if (o < lo || o > hi) far = -1; continue; }
 						float t1 = (lo - o) / v, t2 = (hi - o) / v;
