@@ -18,24 +18,27 @@ public class CameraLookMF : MonoBehaviour {
 	void LateUpdate () {
                 if (target != null)
                 {
+                    flag = true;
                     screenPos = camera.WorldToScreenPoint(target.position);
                     // The middle third of the screen is a dead zone. For example, at width 1200, x
                     // between 400 and 800 causes no movement.
                     if (screenPos.x < Screen.width * 2f / 6f || screenPos.x > Screen.width * 4f / 6f)
                     {
-                        // A new coroutine starts on every frame the target is outside the band,
-                        // and each one runs until the target is back inside.
-                        StartCoroutine(rotatex());
+                        // The loop is restarted on every frame the target is outside the band, so
+                        // only one runs, until the target is back inside.
+                        StopCoroutine("rotatex");
+                        StartCoroutine("rotatex");
                     }
                     if (screenPos.y < Screen.height * 2f / 6f || screenPos.y > Screen.height * 4f / 6f)
                     {
-                        StartCoroutine(rotatey());
+                        StopCoroutine("rotatey");
+                        StartCoroutine("rotatey");
                     }
                 }
                 else
                 {
-                    // Losing the target clears the flag, which ends every running loop. Nothing in
-                    // this class sets it back to true.
+                    // Losing the target clears the flag, which ends every running loop; a new
+                    // target sets it again.
                     flag = false;
                 }
                 

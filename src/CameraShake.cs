@@ -4,6 +4,7 @@ using UnityEngine;
 /// left.
 /// </summary>
 public class CameraShake : MonoBehaviour {
+	// The offset applied on the last frame.
 	Vector3 x;
 	Vector3 m_vShakeDir = new Vector3(0, 0, 0);
 	float m_fShakeTotalTime;
@@ -34,9 +35,12 @@ public class CameraShake : MonoBehaviour {
 				// With per 0.5 the offset is dir times cos(0.25π), about 0.707 of dir; at the end
 				// it is dir times -1.
 				float rate = Mathf.Cos((1.0f-per) * (1.0f-per) * Mathf.PI );
-				// vExtraMov is local and never applied, so the transform does not move.
 				vExtraMov = m_vShakeDir * rate;
 			}
 		}
+		// The last frame's offset is taken off before this one is added, so the camera ends where it
+		// started.
+		transform.localPosition += vExtraMov - x;
+		x = vExtraMov;
 	}
 }

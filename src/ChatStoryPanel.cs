@@ -140,6 +140,7 @@ public class ChatStoryPanel : MonoBehaviour
             StartCoroutine(goToWorld());
             Resources.UnloadUnusedAssets();
             i = 0;
+            return;
         }
 
         getGameID();
@@ -331,8 +332,8 @@ public class ChatStoryPanel : MonoBehaviour
         // reads index -1 and throws.
         for (int j = i - 1; j < nowDialogList.Count; j++)
         {
-            // Skip jumps to the next line that starts a stage; if none is found, it goes to the
-            // world at the last line.
+            // Skip jumps to the next line that starts a stage and loads it; if none is found, it
+            // goes to the world at the last line.
             if (nowDialogList[j].gameId != -1)
             {
                 i = j + 1;
@@ -347,6 +348,7 @@ public class ChatStoryPanel : MonoBehaviour
                     StartCoroutine(waitTo());
                     return;
                 }
+                StartCoroutine(waitTo());
                 break;
             }
             if ((j == nowDialogList.Count - 1) && nowDialogList[j].gameId == -1)

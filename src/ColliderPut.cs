@@ -93,9 +93,8 @@ public class ColliderPut : MonoBehaviour {
 		_name = BuildList.BList[key_].name;
 		CB.LmCamera.SetActive(true);
 
-		// Checks the footprint against tile kinds 1 and 2, the same set OnDrag uses for a main
-		// building.
-		btm.ChageCanBuild((int)nowVec.x, (int)nowVec.y, new List<int> { 1,2}, 占格数);
+		// Checks the footprint against the tile kinds OnDrag uses for this building type.
+		btm.ChageCanBuild((int)nowVec.x, (int)nowVec.y, buildType == Type_.车 ? new List<int> { 3 } : buildType == Type_.修饰建筑 ? new List<int> { 1,4 } : new List<int> { 1,2}, 占格数);
 		btm.saveVec = nowVec;
 
 		clickStep = 2;
@@ -239,6 +238,7 @@ public class ColliderPut : MonoBehaviour {
 					newHad.updateTime = buildType == Type_.主建筑 ? 6 : 0;
 					EsaySaveData.Instance.AddBuild (newHad);
 					CreatBuilding.ID = newHad.id;
+					nowLV = newHad.buildLv;
 					// Local placement succeeds at once, so HadDone is called with true.
 					HadDone (true);
 					break;

@@ -541,9 +541,9 @@ public class CreatBuilding : MonoBehaviour
 						break;
 				case "closeDec":
 						HDecPanel.SetActive (false);
-						backButton.transform.parent.gameObject.SetActive (false);
-						CreatButton.SetActive (false);
-						HuoDongButton.SetActive (false);
+						backButton.transform.parent.gameObject.SetActive (true);
+						CreatButton.SetActive (true);
+						HuoDongButton.SetActive (true);
 						DecPanel.SetActive (false);
 
 						break;

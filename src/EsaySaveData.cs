@@ -281,13 +281,21 @@ public class EsaySaveData : MonoBehaviour
 		// The dictionary is rebuilt from HList on each save, so removed buildings disappear from
 		// the file as well.
 		maps.Clear();
+		// GetMapData shifts the coordinates by the level's offset, so they are saved without it.
+		int dx=0,dy=0;
+		switch(CreatBuilding.buildLv){
+		case 21: dx=2; dy=2; break;
+		case 31: dx=8; dy=7; break;
+		case 41: dx=13; dy=12; break;
+		case 51: dx=18; dy=17; break;
+		}
 		for(int i=0;i<HadBuildList.HList.Count;i++){
 			// Record layout: id,buildLv,buildId,longitude,latitude,updateTime,buildTime,value.
 			// GetMapData reads indices 0 to 5 and 7; buildTime at index 6 is written but never
 			// read back.
 			string s=HadBuildList.HList[i].id+","
-				+HadBuildList.HList[i].buildLv+","+HadBuildList.HList[i].buildId+","+HadBuildList.HList[i].longitude+","+
-					HadBuildList.HList[i].latitude+","+HadBuildList.HList[i].updateTime+","+HadBuildList.HList[i].buildTime+","
+				+HadBuildList.HList[i].buildLv+","+HadBuildList.HList[i].buildId+","+(HadBuildList.HList[i].longitude-dx)+","+
+					(HadBuildList.HList[i].latitude-dy)+","+HadBuildList.HList[i].updateTime+","+HadBuildList.HList[i].buildTime+","
 					+HadBuildList.HList[i].value;
 			if(maps.ContainsKey(HadBuildList.HList[i].id))
 				maps[HadBuildList.HList[i].id]=s;

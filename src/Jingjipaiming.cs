@@ -144,6 +144,8 @@ public class Jingjipaiming : MonoBehaviour
     private void NowPM()
     {
         OnDisable();
+        // Destroy waits for the frame's end; detached, the old rows are not laid out with the new.
+        grid.transform.DetachChildren();
         OnEnable();
     }
 }

@@ -72,7 +72,7 @@ public class LuQiFire : MonoBehaviour
                         Object.Instantiate(blood, hit.point, Quaternion.identity);
                     }
                     // fireChache keeps the firing effects alive for up to one second of misses
-                    // after a hit. It only decays on frames that actually shoot.
+                    // after a hit; each missed shot takes off the time between shots.
                     fireChache = 1f;
                 }
                 else
@@ -81,7 +81,7 @@ public class LuQiFire : MonoBehaviour
                     part.SetActive(false);
                     if (fireChache > 0f)
                     {
-                        fireChache -= Time.deltaTime;
+                        fireChache -= attack_rate;
                     }
                 }
                 if (!(fireChache > 0f))

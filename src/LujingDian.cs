@@ -143,11 +143,11 @@ public class LujingDian : MonoBehaviour
 
     /// <summary>
     /// Shows or clears the path instantly with no animation. True randomizes branch ids in [start,
-    /// end). hadpart is used before its null check.
+    /// end). hadpart is optional.
     /// </summary>
     private void OnOff(bool t)
     {
-        if (t)
+        if (t && hadpart != null)
         {
             hadpart.SetActive(true);
         }

@@ -163,10 +163,12 @@ public class MainMessage : MonoBehaviour
                 LevelUp.SetActive(true);
             }
         }
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.F1))
         {
             UserBo.ub.userVRmb += 1000;
         }
+#endif
         // The rank badge is refreshed only when the level changes; JunXian must have an entry for
         // every level reached.
         if (junxian != null && oldlevel != UserBo.ub.userLv)

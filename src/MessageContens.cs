@@ -146,14 +146,14 @@ public class MessageContens : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Every label must hold an integer, and str2 must have six fields, or int.Parse throws.
-	/// MessShow therefore has to run before any click.
+	/// Every label must hold an integer, or int.Parse throws; a row without the sixth field
+	/// (sender level) gives usrlv 0. MessShow therefore has to run before any click.
 	/// </summary>
 	private void IDs()
 	{
 		MessageContens.MessID = int.Parse(this.Labels[0].text);
 		MessageContens.type = int.Parse(this.Labels[1].text);
 		MessageContens.FromID = int.Parse(this.Labels[2].text);
-		MessageContens.usrlv = int.Parse(this.str2[5]);
+		MessageContens.usrlv = this.str2.Length > 5 ? int.Parse(this.str2[5]) : 0;
 	}
 }

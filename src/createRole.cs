@@ -117,9 +117,16 @@ public class CreateRole : MonoBehaviour
         }
         else
         {
-            // If the request itself fails, Chuangjian runs again, which re-validates the name and
-            // resends without asking the user.
-            Chuangjian();
+            // If the request itself fails, the user is asked before Chuangjian re-validates the
+            // name and resends.
+            if (Localization.language == "中文")
+            {
+                PopupPanel.Ask(gameObject, "Chuangjian", "网络连接失败，是否重新连接？");
+            }
+            else
+            {
+                PopupPanel.Ask(gameObject, "Chuangjian", "Network connection failed. Retry now?");
+            }
         }
     }
     void HadUserBo(bool T)

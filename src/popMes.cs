@@ -71,11 +71,12 @@ public class popMes : MonoBehaviour
     //确认按钮(传递回掉)
     void Sure()
     {
-        // A callback set through Ask is sent first and hides the popup, but the typeindex branch
-        // below still runs.
+        // A callback set through Ask is sent once, first, and hides the popup, but the typeindex
+        // branch below still runs.
         if (obj != null)
         {
             obj.SendMessage(functionname);
+            obj = null;
             gameObject.SetActive(false);
         }
       
@@ -208,9 +209,6 @@ public class popMes : MonoBehaviour
     {
         meslabel.text = showmessage;
         this.functionname = functionname;
-        if (obj != null)
-        {
-            this.obj = obj;
-        }
+        this.obj = obj;
     }
 }

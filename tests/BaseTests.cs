@@ -132,6 +132,7 @@ public class BaseTests : GameTest
 		Assert.Equal((1, 3, false), (N(8002), HadBuildList.HList.Count, btm.MapVec[4, 14].hadbuild));
 		cb.SendMessage("SetBuildPoint", "90011"); var d = B(9001);
 		cb.SendMessage("SetBuildPoint", "90021"); var car = B(9002);
+		Assert.Equal(Color.red, P(car).pics[0].color); // 车不能停在出生格 (4,6)
 		foreach (var (g, x, ok) in new[] { (d, 1, true), (d, 9, false), (d, 15, false), (car, 15, true), (car, 4, false) })
 		{ Drag(g, x, 5); Assert.Equal(ok ? Color.green : Color.red, P(g).pics[0].color); }
 	}
@@ -234,7 +235,7 @@ public class BaseTests : GameTest
 		Click(B(8004)); Act("dec");
 		Assert.Equal((false, true, 61), (cb.HDecPanel.activeSelf, cb.DecPanel.activeSelf, BuildDec.nowTime));
 		Act("closeDec");
-		Assert.False(cb.DecPanel.activeSelf);
+		Assert.False(cb.DecPanel.activeSelf); Assert.True(cb.CreatButton.activeSelf && cb.HuoDongButton.activeSelf && cb.backButton.transform.parent.gameObject.activeSelf);
 		foreach (var (b, k) in new[] { ("squad", "Store"), ("sweep", "UserGuns"), ("LevelSelect", "LevelSelect"), ("huodong", "HUODONG"), ("opthion", "Options"), ("pvp", "PVP"), ("closeall", "") })
 		{ Act(b); Assert.Equal(k, Open()); }
 		Act("forge"); Act("shengji"); Act("about");
@@ -261,5 +262,10 @@ public class BaseTests : GameTest
 		Assert.Equal((At(1, 4), At(4, 14), 2, 52, 1000), (B(9001).transform.localPosition, B(8002).transform.localPosition, CreatBuilding.buildLv, UserBo.ub.userVRmb, UserBo.ub.userMoney));
 		Assert.Equal(1, N(9001));
 		Assert.True(P(B(8001)).BuildingImage[1].activeSelf && btm.MapVec[1, 4].hadbuild);
+		// 21 级基地读档时坐标加偏移，存档时要减回去
+		HadBuildList.HList.First(h => h.buildId == 8001).buildLv = 21; EsaySaveData.Instance.SaveMapData();
+		Restart(); LoadGame(); string Cells() => string.Join(" ", HadBuildList.HList.Select(h => h.longitude + "," + h.latitude));
+		var cells = Cells(); EsaySaveData.Instance.DeletBuild(HadBuildList.HList.Last().id);
+		Restart(); LoadGame(); Assert.Equal(cells.Substring(0, cells.LastIndexOf(' ')), Cells());
 	}
 }

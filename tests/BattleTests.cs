@@ -99,6 +99,8 @@ public class BattleTests : GameTest
 			return mc.Game_Over.activeSelf;
 		}, 40));
 		Assert.Equal(0, MessionJiShi.overDesNum); Assert.True(fire.part.activeSelf);
+		var wall = Obj("wall"); wall.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1); wall.transform.position = fire.Mycamera.transform.position + fire.Mycamera.transform.forward * 3;
+		Engine.Run(1.3f); Assert.False(fire.part.activeSelf); // 打在墙上，一秒后停火
 		Assert.True(rs.win.activeSelf); Assert.False(rs.lose.activeSelf); Assert.Equal("5", rs.killShow.text);
 		Assert.Equal(2, ES2.Load<int>("BaseData?tag=userLv"));
 		Assert.Equal(10, ES2.Load<int>("BaseData?tag=userExp"));
@@ -219,7 +221,7 @@ public class BattleTests : GameTest
 		var fire = Add<LuQiFire>("gun"); fire.gameObject.AddComponent<LineRenderer>(); fire.Mycamera = Add<Camera>("c0");
 		var look = Add<Cameralook>("c1"); look.Taget = P("tg", null, 1, 0); look.back = -5; look.haight = 2;
 		var mf = Add<CameraLookMF>("c2"); mf.gameObject.AddComponent<Camera>(); mf.target = P("far", null, 20, 10);
-		var shake = Add<CameraShake>("c3"); shake.ShakeMe(1, Vector3.up);
+		var shake = Add<CameraShake>("c3");
 		var sg = Add<ShootGeft>("sg"); sg.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		sg.alpha = Add<TweenAlpha>("al"); sg.point = Add<TweenPosition>("pt"); sg.point.gameObject.AddComponent<UISprite>();
 		var mj = Add<ManJingTou>("mj"); mj.tager = new Vector3(0, 0, 4); mj.close_ = Obj("cl"); mj.messg = Obj("msg");
@@ -234,8 +236,10 @@ public class BattleTests : GameTest
 		Assert.Equal("baotou", sg.point.GetComponent<UISprite>().spriteName); Assert.True(sg.audio.isPlaying);
 		Assert.Equal(0.8f, mj.child_.position.z, 3);
 		Assert.True(b.Exps[0].activeSelf); Assert.Equal(3.2f, b.BulletTrail.transform.localPosition.z, 3);
+		shake.ShakeMe(1, Vector3.up); Engine.Step();
+		Assert.True(shake.transform.position.y > 0.9f);
 		Engine.Run(1.2f);
-		Assert.True(mf.transform.position.x > 0); Assert.Equal(Vector3.zero, shake.transform.position);
+		Assert.InRange(mf.camera.WorldToScreenPoint(mf.target.position).x, 639f, 641f); Assert.Equal(Vector3.zero, shake.transform.position);
 		Assert.False(mr.enabled); Assert.False(mj.close_.activeSelf); Assert.True(mj == null);
 		Assert.True(Near(TeXiaoKaiGuan._EnvColor, body.renderer.material.color));
 		float z = b.BulletTrail.transform.localPosition.z;
@@ -244,5 +248,7 @@ public class BattleTests : GameTest
 		Assert.True(Near(new Color(0.2f, 0.3f, 0.6f, 1), body.renderer.material.color)); Assert.Equal(z, b.BulletTrail.transform.localPosition.z);
 		Engine.Run(1.5f);
 		Assert.True(b == null); Assert.True(Near(TeXiaoKaiGuan._EnvColor, body.renderer.material.color));
+		mf.target = null; Engine.Step(); mf.target = P("left", null, -20, 10); Engine.Run(0.5f);
+		Assert.True(mf.transform.position.x < 0);
 	}
 }

@@ -125,6 +125,8 @@ public class GunsTests : NetTest
 		p.SendMessage("Sure");
 		Assert.False(menu.gameObject.activeSelf || p.gameObject.activeSelf);
 		Assert.True(popMes.SureFlag);
+		menu.gameObject.SetActive(true); p.Shw("确认？", 0); p.SendMessage("Sure");
+		Assert.True(menu.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -186,7 +186,11 @@ public class LoginTests : GameTest, IDisposable
 		role.SendMessage("btn_random_Click");
 		string name = role.nameText.text;
 		Assert.InRange(name.Length, 2, 16);
-		Create(name);
+		PlayerPrefs.SetInt("serverPort", srv.Port + 1);
+		Create(name); Engine.Run(6);
+		Assert.Equal("网络连接失败，是否重新连接？", popup.text_.text); // 先问玩家，不自行重发
+		PlayerPrefs.SetInt("serverPort", srv.Port);
+		pop.SendMessage("Sure_Click");
 		Assert.True(Engine.RunUntil(() => main.activeSelf, 2));
 		Assert.False(root.activeSelf);
 		UserBo.ub = new UserBo();

@@ -66,6 +66,8 @@ public class MenuTests : GameTest
 		var h = Hud(10, 650);
 		Assert.Equal("2000 50 阿强 1 列兵 1 12/30 50%", string.Join(" ", h.money.text, h.gold.text, h.username.text, h.level.text, h.junxianname.text, h.junxian.spriteName, h.tiligeshu.text, h.expnum.text));
 		Assert.Equal((0.4f, "00:04:09"), (h.tili.fillAmount, h.daojishi.text));
+		Input.SetKey(KeyCode.F1, true); Engine.Step();
+		Assert.Equal("50", h.gold.text); // F1 不送金砖
 		Assert.Equal(12, ES2.Load<int>("BaseData?tag=userPower"));
 		Assert.True(Engine.RunUntil(() => h.daojishi.text == "00:00:01", 300) && UserBo.ub.userPower == 12 && Time.time > 249);
 		Assert.True(Engine.RunUntil(() => UserBo.ub.userPower == 13, 1.1f));

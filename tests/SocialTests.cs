@@ -81,6 +81,8 @@ public class SocialTests : NetTest
 		Engine.Step(3);
 		Assert.Equal(new[] { "Me", "Ann" }, Arena.arenaList.Select(a => a.userName));
 		Assert.Equal(2, j.grid.transform.childCount);
+		j.SendMessage("GetPaiMing"); Engine.Step(3);
+		Assert.Equal(new[] { 0f, -200f }, j.grid.transform.Cast<Transform>().Select(t => t.localPosition.y));
 		Assert.True(Jingjipaiming.lastTime > 0 && Jingjipaiming.lastTime <= 86400);
 	}
 
@@ -271,7 +273,7 @@ public class SocialTests : NetTest
 		Assert.Equal(("来组队", "Ann", "3"), (ly.say.text, ly.labels[0].text, ly.juxian.spriteName));
 		Assert.NotEmpty(ly.labels[1].text);
 		ly.SendMessage("Close_Click");
-		r.SendMessage("MessShow", "维护通知_" + sys + "_-1_系统_0_0");
+		r.SendMessage("MessShow", "维护通知_" + sys + "_-1_系统_0");
 		r.SendMessage("Delete");
 		Assert.True(Sent("Delete"));
 		ly.gameObject.SetActive(true);

@@ -65,15 +65,22 @@ public class StoryTests : GameTest
 		Assert.False(p.Pic_Right.gameObject.activeSelf);
 		go.SendMessage("DramaClick"); go.SendMessage("DramaClick"); Engine.Run(0.1f);
 		Assert.False(go.activeSelf); Assert.Same(p.audio_[0], start_logic._audio2.clip);
+		UserBo.ub.userDramaId = 3; p = Panel(); Engine.Run(0.1f); // 没有对白的剧情
+		Assert.False(p.gameObject.activeSelf);
 		Assert.Equal("", Application.loadedLevelName); Assert.Empty(Engine.Exceptions);
+	}
+
+	static void MidStage()
+	{
+		Play(10101099);
+		foreach (var (npc, text, game) in new[] { (-1, "甲", -1), (0, "乙", 5), (1, "丙", -1) })
+			Dialog.dlist.Add(new Dialog { dramaId = 10101007, npcId = npc, dialogContent = text, gameId = game });
 	}
 
 	[Fact]
 	public void StageInsideTheDramaResumesAfterIt()
 	{
-		Play(10101099);
-		foreach (var (npc, text, game) in new[] { (-1, "甲", -1), (0, "乙", 5), (1, "丙", -1) })
-			Dialog.dlist.Add(new Dialog { dramaId = 10101007, npcId = npc, dialogContent = text, gameId = game });
+		MidStage();
 		Panel().gameObject.SendMessage("DramaClick");
 		Engine.Run(0.1f);
 		Assert.Equal(("attack", 5), (Application.loadedLevelName, MessionControl.StartType));
@@ -89,6 +96,9 @@ public class StoryTests : GameTest
 		UserBo.ub.userDramaId = 2;
 		var p = Panel(); p.gameObject.SendMessage("Skip_Click"); Engine.Run(0.1f);
 		Assert.False(p.gameObject.activeSelf); Assert.False(ChatStoryPanel.returnChatFlag);
+		MidStage(); Panel().gameObject.SendMessage("Skip_Click"); Engine.Run(0.1f);
+		Assert.Equal(("attack", 5), (Application.loadedLevelName, MessionControl.StartType));
+		Assert.Equal("丙", Panel().playertosay.text);
 	}
 
 	SelectMap Map(int gun)
@@ -151,7 +161,7 @@ public class StoryTests : GameTest
 		Assert.True(l.part.gameObject.activeSelf && l.hadpart.activeSelf && zx.activeSelf);
 		Engine.Run(0.25f); Assert.True(dots[2].gameObject.activeSelf);
 		go.SendMessage("OnOff", false); Assert.All(dots, d => Assert.Equal("dot", d.spriteName));
-		dots[2].gameObject.SetActive(false); go.SendMessage("OnOff", true);
+		dots[2].gameObject.SetActive(false); l.hadpart = null; go.SendMessage("OnOff", true);
 		Assert.Equal("dot1", dots[1].spriteName); Assert.True(dots[2].gameObject.activeSelf);
 		Assert.Equal(3, zx.GetComponent<SendMessageTo>().inter);
 	}
