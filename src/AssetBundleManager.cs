@@ -81,6 +81,10 @@ public static class AssetBundleManager
                             {
                                 dictAssetBundleRefs.Add(keyName, abRef);
                             }
+                            else
+                            {
+                                abRef.assetBundle.Unload(false);
+                            }
                         }
 
                         #endregion

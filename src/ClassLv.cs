@@ -4,7 +4,7 @@ using Boomlagoon.JSON;
 
 
 
-public class ClassLv : MonoBehaviour 
+public class ClassLv
 {
     /// <summary>
     /// Every GetClassLv call appends here; the list is never cleared.
@@ -16,7 +16,7 @@ public class ClassLv : MonoBehaviour
 
     public static ClassLv GetClassLv(JSONObject obj)
     {
-        // Created with new instead of AddComponent, so this is not attached to any GameObject.
+        // A plain data row, not attached to any GameObject.
         ClassLv classlv = new ClassLv();
         // Unlike Arena, the keys are read without a presence check.
         classlv.classLv = System.Convert.ToInt32(obj.GetNumber("classLv"));

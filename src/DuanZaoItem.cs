@@ -23,13 +23,13 @@ public class DuanZaoItem : MonoBehaviour {
 		GunId=ID;
 		gunname.text=ConfigOfGunBase.GunBase[ID].gunName;
 		string gunicon=string.Empty;
+		// A reused card first clears the stars of the gun it showed before.
+		foreach(GameObject s in stars) s.SetActive(false);
 		if(ConfigOfGunBase.UserGunType.ContainsKey(GunId))
 		{
 			locked.SetActive(false);
 			gunicon=ID+string.Empty+ConfigOfGunBase.UserGunType[ID].starLevel;
 			level.text="+"+ConfigOfGunBase.UserGunType[ID].gunLevel;
-			// Stars are only switched on, never off, so reusing a card for a gun with fewer stars
-			// keeps stale stars.
 			for(int i=0;i<ConfigOfGunBase.UserGunType[ID].starLevel;i++)
 			{
 				stars[i].SetActive(true);

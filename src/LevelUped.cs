@@ -37,13 +37,13 @@ public class LevelUped : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides itself whenever the guide object is showing, so the two never overlap.
+    /// Closes itself whenever the guide object is showing, so the two never overlap.
     /// </summary>
     private void LateUpdate()
     {
         if (XSZD_.activeInHierarchy)
         {
-            base.gameObject.SetActive(false);
+            CloseThis();
         }
     }
 

@@ -50,6 +50,10 @@ public class ShareMessage : MonoBehaviour {
 	private int nownum;
 	void Share()
 	{
+		if (isSharing)
+		{
+			return;
+		}
 		//重置计数
 		returnCount = 0;
 		checkedCount = 0;

@@ -69,7 +69,6 @@ public class ZhuCeZhanHao : MonoBehaviour
 				}
 				else
 				{
-					this.Label_[3].text = "注册成功";
 					this.Label_[5].text = "密码输入正确";
 					SocketSend.SendMSG4_ZhuCe(this.Zhaohao, this.Mima1);
 					// QingQiu later calls zhuShow, which reads SocketReceive.zhuceresult.
@@ -113,6 +112,7 @@ public class ZhuCeZhanHao : MonoBehaviour
 		}
 		if (SocketReceive.zhuceresult == 1)
 		{
+			this.Label_[3].text = "注册成功";
 			PopupPanel.AskSure(null, "backUp", "注册成功!!!", base.gameObject, true);
 		}
 	}
