@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class DipanRewardsContents : MonoBehaviour {
     public UILabel[] labels;
-    private string[] str2;
+    private string[] fields;
     public static int rewardID;
 	void ShowReward (string str) {
-        str2 = str.Split('_');
-        labels[0].text = str2[0];
-		labels[1].text = str2[1];
-        labels[2].text = "金钱："+str2[2];
-		labels[3].text = str2[3]; 
+        fields = str.Split('_');
+        labels[0].text = fields[0];
+		labels[1].text = fields[1];
+        labels[2].text = "金钱："+fields[2];
+		labels[3].text = fields[3]; 
 	}
     private void Reward_Click()
     {

@@ -3,29 +3,29 @@ using UnityEngine;
 public class FriendInfo : MonoBehaviour {
 	public UISprite junxian;
 	public UILabel[] Labels;
-	private string[] str2;
+	private string[] fields;
     public static int friid;
 
     public static int level;
     //= {好友id + "-" + usrlv + "-" + userId}
 	void showFriend (string info) {
-		str2 = info.Split('-');
-		Labels[0].text = str2[0];
-        Labels[1].text = JunXian.junxian[int.Parse(str2[1])].rankName;
-		Labels[2].text = str2[2];
-        junxian.spriteName = JunXian.junxian[int.Parse(str2[1])].rankId.ToString();
+		fields = info.Split('-');
+		Labels[0].text = fields[0];
+        Labels[1].text = JunXian.junxian[int.Parse(fields[1])].rankName;
+		Labels[2].text = fields[2];
+        junxian.spriteName = JunXian.junxian[int.Parse(fields[1])].rankId.ToString();
 
     }
     private void SendMess()
     {
-        friid = int.Parse(str2[2]);
-        level = int.Parse(str2[1]);
+        friid = int.Parse(fields[2]);
+        level = int.Parse(fields[1]);
         transform.parent.parent.parent.gameObject.SendMessage("Chat_click");
     }
     private void Delete()
     {
-        friid = int.Parse(str2[2]);
-        level = int.Parse(str2[1]);
+        friid = int.Parse(fields[2]);
+        level = int.Parse(fields[1]);
         transform.parent.parent.parent.gameObject.SendMessage("Delete");
     }
     private void Tiaozhan() 
@@ -35,7 +35,7 @@ public class FriendInfo : MonoBehaviour {
 
     private void OnClick()
     {
-        SocketSend.SendMSG_8_RMB(int.Parse(str2[2]));
+        SocketSend.SendMSG_8_RMB(int.Parse(fields[2]));
         StartCoroutine(ShuJuQingQiu.QingQiu(gameObject, "JinRuTiaoZhan"));
     }
     private void JinRuTiaoZhan(bool T)

@@ -13,7 +13,7 @@ public class MessageContens : MonoBehaviour
 
 	public UILabel[] Labels;
 
-	private string[] str2;
+	private string[] fields;
 
 	public static int MessID;
 
@@ -42,8 +42,7 @@ public class MessageContens : MonoBehaviour
 		this.IDs();
 		// Labels[1] holds the message type set by MessShow, so the button action follows the same
 		// type codes as the display.
-		string text = this.Labels[1].text;
-		switch (text)
+		switch (this.Labels[1].text)
 		{
 		case "-1":
 			break;
@@ -83,19 +82,15 @@ public class MessageContens : MonoBehaviour
 	/// </summary>
 	private void MessShow(string info)
 	{
-		this.str2 = info.Split(new char[]
-		{
-			'_'
-		});
-		this.chat.text = this.str2[0];
-		this.Labels[0].text = this.str2[1];
-		this.Labels[1].text = this.str2[2];
-		this.Name.text = this.str2[3];
-		this.Labels[2].text = this.str2[4];
-		string text = this.str2[2];
+		this.fields = info.Split('_');
+		this.chat.text = this.fields[0];
+		this.Labels[0].text = this.fields[1];
+		this.Labels[1].text = this.fields[2];
+		this.Name.text = this.fields[3];
+		this.Labels[2].text = this.fields[4];
 		// A type not listed here leaves the button and sprite as they were, which matters when a
 		// row is reused.
-		switch (text)
+		switch (this.fields[2])
 		{
 		case "-1":
 			this.buttons.SetActive(false);
@@ -106,10 +101,10 @@ public class MessageContens : MonoBehaviour
 			this.buttons.collider.enabled = true;
 			this.buttonm.color = Color.white;
 			this.buttonm.text = "回复";
-			Debug.LogError("str2[5]              " + JunXian.junxian[int.Parse(this.str2[5])].rankId.ToString());
-			// Only type "0" looks up the sender's rank sprite through str2[5]. A missing or
+			Debug.LogError("str2[5]              " + JunXian.junxian[int.Parse(this.fields[5])].rankId.ToString());
+			// Only type "0" looks up the sender's rank sprite through fields[5]. A missing or
 			// non-numeric field throws at this point.
-			this.Juxian.spriteName = JunXian.junxian[int.Parse(this.str2[5])].rankId.ToString();
+			this.Juxian.spriteName = JunXian.junxian[int.Parse(this.fields[5])].rankId.ToString();
 			break;
 		case "1":
 		case "5":
@@ -154,6 +149,6 @@ public class MessageContens : MonoBehaviour
 		MessageContens.MessID = int.Parse(this.Labels[0].text);
 		MessageContens.type = int.Parse(this.Labels[1].text);
 		MessageContens.FromID = int.Parse(this.Labels[2].text);
-		MessageContens.usrlv = this.str2.Length > 5 ? int.Parse(this.str2[5]) : 0;
+		MessageContens.usrlv = this.fields.Length > 5 ? int.Parse(this.fields[5]) : 0;
 	}
 }

@@ -10,7 +10,7 @@ public class MessageInfo : MonoBehaviour
 
 	public UILabel[] labels;
 
-	private string[] str2;
+	private string[] fields;
 
 	public static int friid;
 
@@ -24,14 +24,11 @@ public class MessageInfo : MonoBehaviour
 
 	private void showFriend(string info)
 	{
-		Debug.LogError("             " + this.str2);
+		Debug.LogError("             " + this.fields);
 		// Splits on '-', unlike the '_' used by the other rows, and needs at least three fields.
-		this.str2 = info.Split(new char[]
-		{
-			'-'
-		});
-		this.labels[0].text = this.str2[0];
-		this.labels[1].text = this.str2[1];
-		this.labels[2].text = this.str2[2];
+		this.fields = info.Split('-');
+		this.labels[0].text = this.fields[0];
+		this.labels[1].text = this.fields[1];
+		this.labels[2].text = this.fields[2];
 	}
 }

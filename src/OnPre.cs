@@ -90,16 +90,13 @@ public class OnPre : MonoBehaviour
 	/// </summary>
 	private void GetMessage(string str)
 	{
-		string[] array = str.Split(new char[]
-		{
-			'_'
-		});
-		this.gunId = int.Parse(array[0]);
-		this.num = int.Parse(array[1]);
-		this.type = int.Parse(array[2]);
+		string[] fields = str.Split('_');
+		this.gunId = int.Parse(fields[0]);
+		this.num = int.Parse(fields[1]);
+		this.type = int.Parse(fields[2]);
 		if (ChangeMenu.nowPageTag == "商城")
 		{
-			this.paytype = int.Parse(array[3]);
+			this.paytype = int.Parse(fields[3]);
 			this.name_ = ConfigOfGunBase.GunBase[this.gunId].gunName;
 			this.huoli_ = ConfigOfGunBase.GunBase[this.gunId].fire;
 			this.danjia_ = ConfigOfGunBase.GunBase[this.gunId].clips;
@@ -108,23 +105,7 @@ public class OnPre : MonoBehaviour
 			this.locked = ConfigOfGunBase.GunBase[this.gunId].gunClaimLv;
 			this.pic_.mainTexture = (Resources.Load("gunspic/" + ConfigOfGunBase.GunBase[this.gunId].picId) as Texture2D);
 		}
-		Debug.Log(string.Concat(new object[]
-		{
-			"id:",
-			this.gunId,
-			"    name:",
-			this.name_,
-			"    huoli:",
-			this.huoli_,
-			"    danjia:",
-			this.danjia_,
-			"    shijian:",
-			this.fuzhong_,
-			"    bianjiao:",
-			this.bianjiao_,
-			"    wending:",
-			this.wending_
-		}));
+		Debug.Log("id:" + this.gunId + "    name:" + this.name_ + "    huoli:" + this.huoli_ + "    danjia:" + this.danjia_ + "    shijian:" + this.fuzhong_ + "    bianjiao:" + this.bianjiao_ + "    wending:" + this.wending_);
 		this.text_.text = this.name_;
 		// num 0 marks the first card, which becomes the selected weapon and fills the detail
 		// panel.

@@ -9,7 +9,7 @@ public class YaoQingHaoYouContents : MonoBehaviour
 {
 	public UILabel[] Labels;
 
-	private string[] str2;
+	private string[] fields;
 
 	public UISprite junxian;
 
@@ -23,15 +23,12 @@ public class YaoQingHaoYouContents : MonoBehaviour
 
 	private void showFriend(string str)
 	{
-		this.str2 = str.Split(new char[]
-		{
-			'_'
-		});
-		this.Labels[0].text = this.str2[0];
-		this.Labels[1].text = JunXian.junxian[int.Parse(this.str2[1])].rankName;
-		this.Labels[2].text = this.str2[2];
-		this.junxian.spriteName = JunXian.junxian[int.Parse(this.str2[1])].rankId.ToString();
-		if (this.str2[3] == "-1")
+		this.fields = str.Split('_');
+		this.Labels[0].text = this.fields[0];
+		this.Labels[1].text = JunXian.junxian[int.Parse(this.fields[1])].rankName;
+		this.Labels[2].text = this.fields[2];
+		this.junxian.spriteName = JunXian.junxian[int.Parse(this.fields[1])].rankId.ToString();
+		if (this.fields[3] == "-1")
 		{
 			this.Button1.SetActive(false);
 			this.Button2.SetActive(true);
@@ -53,8 +50,8 @@ public class YaoQingHaoYouContents : MonoBehaviour
 
 	private void OnClick()
 	{
-		// str2 is set only by showFriend, so a click before that fails. str2[2] must be numeric.
-		SocketSend.SendMSG_8_RMB(int.Parse(this.str2[2]));
+		// fields is set only by showFriend, so a click before that fails. fields[2] must be numeric.
+		SocketSend.SendMSG_8_RMB(int.Parse(this.fields[2]));
 		this.StartCoroutine(ShuJuQingQiu.QingQiu(base.gameObject, "JinRuTiaoZhan"));
 	}
 
