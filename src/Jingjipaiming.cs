@@ -108,7 +108,7 @@ public class Jingjipaiming : MonoBehaviour
             PlayerControl.HERT[1] = ConfigOfGunBase.UserGunType[UserGuns.fushouID].fire;
             // The model key joins gun id and star level as text, so gun 12 at star 3 looks up
             // "123".
-            PlayerControl.MOLDLEID[1] = GunModleList.GList[string.Concat(UserGuns.fushouID, string.Empty, ConfigOfGunBase.UserGunType[UserGuns.fushouID].starLevel)].modeId;
+            PlayerControl.MOLDLEID[1] = GunModleList.GList[UserGuns.fushouID + string.Empty + ConfigOfGunBase.UserGunType[UserGuns.fushouID].starLevel].modeId;
             PlayerControl.BULLET[1] = ConfigOfGunBase.UserGunType[UserGuns.fushouID].clips;
             PlayerControl.GUNID[1] = UserGuns.fushouID;
             PlayerControl.GUNTYPE[1] = ConfigOfGunBase.GunBase[UserGuns.fushouID].gunType;
@@ -116,7 +116,7 @@ public class Jingjipaiming : MonoBehaviour
         if (UserGuns.zhushouID != 0)
         {
             PlayerControl.HERT[0] = ConfigOfGunBase.UserGunType[UserGuns.zhushouID].fire;
-            PlayerControl.MOLDLEID[0] = GunModleList.GList[string.Concat(UserGuns.zhushouID, string.Empty, ConfigOfGunBase.UserGunType[UserGuns.zhushouID].starLevel)].modeId;
+            PlayerControl.MOLDLEID[0] = GunModleList.GList[UserGuns.zhushouID + string.Empty + ConfigOfGunBase.UserGunType[UserGuns.zhushouID].starLevel].modeId;
             PlayerControl.BULLET[0] = ConfigOfGunBase.UserGunType[UserGuns.zhushouID].clips;
             PlayerControl.GUNID[0] = UserGuns.zhushouID;
             PlayerControl.GUNTYPE[0] = ConfigOfGunBase.GunBase[UserGuns.zhushouID].gunType;

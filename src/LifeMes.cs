@@ -32,7 +32,7 @@ public class LifeMes : MonoBehaviour
         }
         else
         {
-            HadHuiFu(T: true);
+            HadHuiFu(true);
         }
     }
 
@@ -47,7 +47,7 @@ public class LifeMes : MonoBehaviour
             UserBo.ub.userVRmb -= 12;
             EsaySaveData.Instance.SaveUserInfo();
             player.LIFE = player.OldLife;
-            player.xuetiao.fillAmount = (float)player.LIFE / ((float)player.OldLife * 1f);
+            player.xuetiao.fillAmount = (float)player.LIFE / player.OldLife;
             Time.timeScale = 1f;
             base.gameObject.SetActive(false);
         }

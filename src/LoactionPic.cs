@@ -16,11 +16,11 @@ public class LoactionPic : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        if ((bool)base.gameObject.GetComponent<UITexture>())
+        if (base.gameObject.GetComponent<UITexture>())
         {
             pic = base.gameObject.GetComponent<UITexture>();
         }
-        if ((bool)base.gameObject.GetComponent<UISprite>())
+        if (base.gameObject.GetComponent<UISprite>())
         {
             sp = base.gameObject.GetComponent<UISprite>();
         }

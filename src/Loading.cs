@@ -43,7 +43,7 @@ public class Loading : MonoBehaviour
     {
         if (Localization.language == "中文")
         {
-            strs = new string[15]
+            strs = new string[]
             {
                 "暴走模式可以让你在无敌状态下使用重机枪畅快杀敌！",
                 "射击敌人的头部能够造成2倍伤害！",
@@ -64,7 +64,7 @@ public class Loading : MonoBehaviour
         }
         else
         {
-            strs = new string[16]
+            strs = new string[]
             {
                 "You become invincible and can use heavy machine guns to kill enemies in rage mode.",
                 "Deal double damage by shooting the enemies' head!",
@@ -98,7 +98,7 @@ public class Loading : MonoBehaviour
             {
                 bg1.gameObject.SetActive(false);
                 bg2.gameObject.SetActive(true);
-                GoinMap(T: true);
+                GoinMap(true);
             }
             else
             {
@@ -163,11 +163,11 @@ public class Loading : MonoBehaviour
             if (UserBo.ub.userPower < UserHpList.gameCostPower)
             {
                 SceneName = "map";
-                GoinMap(T: true);
+                GoinMap(true);
             }
             else
             {
-                GoPlayMap(T: true);
+                GoPlayMap(true);
             }
         }
     }

@@ -57,7 +57,7 @@ public class LuQiFire : MonoBehaviour
             nextdo = Time.time + attack_rate;
             // Aims near the screen centre offset by the crosshair, with up to ±2% random spread on
             // each axis.
-            Ray ray = Mycamera.ViewportPointToRay(new Vector3(zhunxing.localPosition.x / (float)Screen.width + Random.Range(0.48f, 0.52f), zhunxing.localPosition.y / (float)Screen.height + Random.Range(0.48f, 0.52f), 0f));
+            Ray ray = Mycamera.ViewportPointToRay(new Vector3(zhunxing.localPosition.x / Screen.width + Random.Range(0.48f, 0.52f), zhunxing.localPosition.y / Screen.height + Random.Range(0.48f, 0.52f), 0f));
             if (Physics.Raycast(ray, out hit))
             {
                 if (hit.transform.tag == "Enemy")

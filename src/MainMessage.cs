@@ -69,16 +69,16 @@ public class MainMessage : MonoBehaviour
         int nowTimeSeconds = (int)ConventTime.GetNowTimeSeconds();
         // Elapsed time is divided by 1000, so GetNowTimeSeconds is treated as milliseconds here;
         // 125000 gives 125 s.
-        int num = (nowTimeSeconds - old_time) / 1000;
-        Debug.Log("时间剪发：" + num);
+        int elapsed = (nowTimeSeconds - old_time) / 1000;
+        Debug.Log("时间剪发：" + elapsed);
         if (nowTimeSeconds > old_time && UserBo.ub.userPower < UserBo.ub.userMPower)
         {
             // Offline regen: with a 300 s interval and 650 s away, 2 points are added and the
             // countdown resumes at 250. The result is capped at maximum stamina.
-            if (num > 恢复体力间隔)
+            if (elapsed > 恢复体力间隔)
             {
-                UserBo.ub.userPower += num / 恢复体力间隔;
-                show = 恢复体力间隔 - num % 恢复体力间隔;
+                UserBo.ub.userPower += elapsed / 恢复体力间隔;
+                show = 恢复体力间隔 - elapsed % 恢复体力间隔;
                 if (UserBo.ub.userPower >= UserBo.ub.userMPower)
                 {
                     UserBo.ub.userPower = UserBo.ub.userMPower;
@@ -89,7 +89,7 @@ public class MainMessage : MonoBehaviour
             else
             {
                 // Short absences continue the saved countdown minus the time away.
-                show = PlayerPrefs.GetInt("timeshow") - num;
+                show = PlayerPrefs.GetInt("timeshow") - elapsed;
             }
         }
     }
@@ -187,7 +187,7 @@ public class MainMessage : MonoBehaviour
         }
         if (tili != null)
         {
-            tili.fillAmount = (float)UserBo.ub.userPower / ((float)UserBo.ub.userMPower * 1f);
+            tili.fillAmount = (float)UserBo.ub.userPower / UserBo.ub.userMPower;
         }
         if (tiligeshu != null)
         {
@@ -212,7 +212,7 @@ public class MainMessage : MonoBehaviour
         if (exp != null)
         {
             // The 0.01 prevents division by zero; the percentage text below has no such guard.
-            exp.fillAmount = (float)UserBo.ub.userExp / ((float)UserBo.ub.userMaxExp + 0.01f);
+            exp.fillAmount = (float)UserBo.ub.userExp / (UserBo.ub.userMaxExp + 0.01f);
         }
         if (expnum != null)
         {

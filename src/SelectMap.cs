@@ -48,13 +48,7 @@ public class SelectMap : MonoBehaviour
 			if (ClassLv.classlv[i].minLv <= UserBo.ub.userLv && ClassLv.classlv[i].maxLv >= UserBo.ub.userLv)
 			{
 				SelectMap.nowClassLv = ClassLv.classlv[i].classLv;
-				Debug.Log(string.Concat(new object[]
-				{
-					"   玩家等级   ",
-					UserBo.ub.userLv,
-					"   关卡级别    ",
-					SelectMap.nowClassLv
-				}));
+				Debug.Log("   玩家等级   " + UserBo.ub.userLv + "   关卡级别    " + SelectMap.nowClassLv);
 				break;
 			}
 		}
@@ -65,8 +59,8 @@ public class SelectMap : MonoBehaviour
 	{
 		// This keeps 550/640 of the screen height and centres it vertically. On a 1280 high screen
 		// that is 1100, offset by -90.
-		float num = 550 * Screen.height / 640f;
-		this.panel.SetRect(0f, -(Screen.height - num) * 0.5f, (float)Screen.width, num);
+		float panelHeight = 550 * Screen.height / 640f;
+		this.panel.SetRect(0f, -(Screen.height - panelHeight) * 0.5f, Screen.width, panelHeight);
 		int userDramaId = UserBo.ub.userDramaId;
 		SelectMap.taskType = 1;
 		SelectMap.nowGuanka = userDramaId;
@@ -118,7 +112,7 @@ public class SelectMap : MonoBehaviour
 		SelectMap.nowGuanka = zhuxianID;
 		// zhuxianID must be in DicGameInfo, and its rewardId must be in both reward tables, or a
 		// lookup throws.
-		SelectMap.rewardid = GameInfo.DicGameInfo[(long)zhuxianID].rewardId;
+		SelectMap.rewardid = GameInfo.DicGameInfo[zhuxianID].rewardId;
 		SelectMap.GetExp = Reward.rewardExp[SelectMap.rewardid].rewardNum;
 		SelectMap.Getmoney = Reward.rewardCash[SelectMap.rewardid].rewardNum;
 		// The third value is 1 for a main mission and 2 for a side mission. The first is always
@@ -142,7 +136,7 @@ public class SelectMap : MonoBehaviour
 		// Side missions use task type 3, but their gameID marker is 2.
 		SelectMap.taskType = 3;
 		SelectMap.nowGuanka = zhixianID;
-		SelectMap.rewardid = GameInfo.DicGameInfo[(long)zhixianID].rewardId;
+		SelectMap.rewardid = GameInfo.DicGameInfo[zhixianID].rewardId;
 		SelectMap.GetExp = Reward.rewardExp[SelectMap.rewardid].rewardNum;
 		SelectMap.Getmoney = Reward.rewardCash[SelectMap.rewardid].rewardNum;
 		ReadyInGame.gameID = new int[]

@@ -63,33 +63,18 @@ public class UserPower : MonoBehaviour
 		{
 			this.Gold.text = string.Empty + UserHpList.powerCostGold;
 		}
-		this.tiligeshu.text = string.Concat(new object[]
-		{
-			UserBo.ub.userPower,
-			"/",
-			UserBo.ub.userMPower
-		});
+		this.tiligeshu.text = UserBo.ub.userPower + "/" + UserBo.ub.userMPower;
 		if (Localization.language == "中文")
 		{
-			this.addtili.text = string.Concat(new object[]
-			{
-				"+",
-				UserHpList.powerAddValue,
-				"体力"
-			});
+			this.addtili.text = "+" + UserHpList.powerAddValue + "体力";
 		}
 		else
 		{
-			this.addtili.text = string.Concat(new object[]
-			{
-				"+",
-				UserHpList.powerAddValue,
-				"SP"
-			});
+			this.addtili.text = "+" + UserHpList.powerAddValue + "SP";
 		}
 		// If userMPower is 0 this divides by zero and gives Infinity or NaN. For example 30/60
 		// gives a fill of 0.5.
-		this.powers_.fillAmount = (float)UserBo.ub.userPower / (float)UserBo.ub.userMPower;
+		this.powers_.fillAmount = (float)UserBo.ub.userPower / UserBo.ub.userMPower;
 	}
 
 	/// <summary>
@@ -108,23 +93,13 @@ public class UserPower : MonoBehaviour
 			{
 				this.Huifu.text = "Restore 1 SP after " + this.dajishi.text;
 			}
-			this.tiligeshu.text = string.Concat(new object[]
-			{
-				UserBo.ub.userPower,
-				"/",
-				UserBo.ub.userMPower
-			});
-			this.powers_.fillAmount = (float)UserBo.ub.userPower / (float)UserBo.ub.userMPower;
+			this.tiligeshu.text = UserBo.ub.userPower + "/" + UserBo.ub.userMPower;
+			this.powers_.fillAmount = (float)UserBo.ub.userPower / UserBo.ub.userMPower;
 		}
 		else
 		{
-			this.tiligeshu.text = string.Concat(new object[]
-			{
-				UserBo.ub.userPower,
-				"/",
-				UserBo.ub.userMPower
-			});
-			this.powers_.fillAmount = (float)UserBo.ub.userPower / (float)UserBo.ub.userMPower;
+			this.tiligeshu.text = UserBo.ub.userPower + "/" + UserBo.ub.userMPower;
+			this.powers_.fillAmount = (float)UserBo.ub.userPower / UserBo.ub.userMPower;
 			if (Localization.language == "中文")
 			{
 				this.Huifu.text = "你的体力已满.";

@@ -44,15 +44,7 @@ public class ZhuCeZhanHao : MonoBehaviour
 		this.ShowMess();
 		this.PassWord1();
 		this.PassWord2();
-		Debug.LogError(string.Concat(new object[]
-		{
-			"    ;;;MMima1Flagg;;;          ",
-			ZhuCeZhanHao.Mima1Flag,
-			"    ;;;Mima2Flagag;;;  ",
-			ZhuCeZhanHao.Mima2Flag,
-			"       :';ZhaohaoFlag';'    ",
-			ZhuCeZhanHao.ZhaohaoFlag
-		}));
+		Debug.LogError("    ;;;MMima1Flagg;;;          " + ZhuCeZhanHao.Mima1Flag + "    ;;;Mima2Flagag;;;  " + ZhuCeZhanHao.Mima2Flag + "       :';ZhaohaoFlag';'    " + ZhuCeZhanHao.ZhaohaoFlag);
 		// The request is sent only when all three flags are true and both passwords match. In
 		// every other case the button is re-enabled on an error path.
 		if (ZhuCeZhanHao.ZhaohaoFlag)
@@ -147,22 +139,19 @@ public class ZhuCeZhanHao : MonoBehaviour
 		}
 		else if (this.Zhaohao.Length >= 3 && this.Zhaohao.Length <= 20)
 		{
-			string text = this.Zhaohao;
 			// The flag is true only if the loop finishes. The first bad character clears it and
 			// stops the loop.
-			for (int i = 0; i < text.Length; i++)
+			foreach (char c in this.Zhaohao)
 			{
-				char c = text[i];
-				int num = (int)c;
-				if (num >= 48 && num <= 57)
+				if (c >= 48 && c <= 57)
 				{
 					ZhuCeZhanHao.ZhaohaoFlag = true;
 				}
-				else if (num >= 65 && num <= 90)
+				else if (c >= 65 && c <= 90)
 				{
 					ZhuCeZhanHao.ZhaohaoFlag = true;
 				}
-				else if (num >= 97 && num <= 122)
+				else if (c >= 97 && c <= 122)
 				{
 					ZhuCeZhanHao.ZhaohaoFlag = true;
 				}
@@ -211,20 +200,17 @@ public class ZhuCeZhanHao : MonoBehaviour
 		}
 		else if (this.Mima1.Length >= 6 && this.Mima1.Length <= 20)
 		{
-			string text = this.Mima1;
-			for (int i = 0; i < text.Length; i++)
+			foreach (char c in this.Mima1)
 			{
-				char c = text[i];
-				int num = (int)c;
-				if (num >= 48 && num <= 57)
+				if (c >= 48 && c <= 57)
 				{
 					ZhuCeZhanHao.Mima1Flag = true;
 				}
-				else if (num >= 65 && num <= 90)
+				else if (c >= 65 && c <= 90)
 				{
 					ZhuCeZhanHao.Mima1Flag = true;
 				}
-				else if (num >= 97 && num <= 122)
+				else if (c >= 97 && c <= 122)
 				{
 					ZhuCeZhanHao.Mima1Flag = true;
 				}
@@ -264,20 +250,17 @@ public class ZhuCeZhanHao : MonoBehaviour
 		}
 		else if (this.Mima2.Length >= 6 && this.Mima2.Length <= 20)
 		{
-			string text = this.Mima2;
-			for (int i = 0; i < text.Length; i++)
+			foreach (char c in this.Mima2)
 			{
-				char c = text[i];
-				int num = (int)c;
-				if (num >= 48 && num <= 57)
+				if (c >= 48 && c <= 57)
 				{
 					ZhuCeZhanHao.Mima2Flag = true;
 				}
-				else if (num >= 65 && num <= 90)
+				else if (c >= 65 && c <= 90)
 				{
 					ZhuCeZhanHao.Mima2Flag = true;
 				}
-				else if (num >= 97 && num <= 122)
+				else if (c >= 97 && c <= 122)
 				{
 					ZhuCeZhanHao.Mima2Flag = true;
 				}
