@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CameraShake : MonoBehaviour {
 	// The offset applied on the last frame.
-	Vector3 x;
+	Vector3 lastOffset;
 	Vector3 m_vShakeDir = new Vector3(0, 0, 0);
 	float m_fShakeTotalTime;
 	float m_fShakeTime;
@@ -40,7 +40,7 @@ public class CameraShake : MonoBehaviour {
 		}
 		// The last frame's offset is taken off before this one is added, so the camera ends where it
 		// started.
-		transform.localPosition += vExtraMov - x;
-		x = vExtraMov;
+		transform.localPosition += vExtraMov - lastOffset;
+		lastOffset = vExtraMov;
 	}
 }

@@ -559,12 +559,12 @@ public class ColliderPut : MonoBehaviour {
 		if (T) {
 			// Costs are read from the next level's row, e.g. buildId 8002 at level 3 reads
 			// "80024".
-			string ID=BuildList.BList [key].buildId+""+(nowLV+1);
+			string nextKey=BuildList.BList [key].buildId+""+(nowLV+1);
 			
-			if (BuildList.BList [ID].updateType == 1) {
-				UserBo.ub.userMoney -= BuildList.BList[ID].updateCash;
+			if (BuildList.BList [nextKey].updateType == 1) {
+				UserBo.ub.userMoney -= BuildList.BList[nextKey].updateCash;
 			} else {
-				UserBo.ub.userVRmb -= BuildList.BList[ID].updateGold;
+				UserBo.ub.userVRmb -= BuildList.BList[nextKey].updateGold;
 			}
 			EsaySaveData.Instance.SaveUserInfo();
 			TimeCunt = 4;

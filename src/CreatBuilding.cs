@@ -101,11 +101,11 @@ public class CreatBuilding : MonoBehaviour
 		// first unfinished step, so at most one guide step is considered per enable.
 		if(MessionControl.back_type==0)
 		{
-		foreach(int str in JuQingList.xszd.Keys)
+		foreach(int step in JuQingList.xszd.Keys)
 		{
-			if(JuQingList.xszd[str]==0)
+			if(JuQingList.xszd[step]==0)
 			{
-				switch(str)
+				switch(step)
 				{
 				case 1:
 				xszd.SetActive(true);

@@ -35,11 +35,10 @@ public class LujingDian : MonoBehaviour
         }
         if (zhixians.Length > 0)
         {
-            GameObject[] array = zhixians;
-            foreach (GameObject gameObject in array)
+            foreach (GameObject zhixian in zhixians)
             {
-                gameObject.SetActive(true);
-                gameObject.GetComponent<SendMessageTo>().inter = Random.Range(1, UserBo.ub.userDramaId);
+                zhixian.SetActive(true);
+                zhixian.GetComponent<SendMessageTo>().inter = Random.Range(1, UserBo.ub.userDramaId);
             }
         }
         if (hadpart != null)
@@ -62,15 +61,15 @@ public class LujingDian : MonoBehaviour
             // sprites.
             if (UserBo.ub.userDramaId >= inter)
             {
-                int num = 0;
+                int starCount = 0;
                 for (int i = 0; i < AchievementList.AList.Count; i++)
                 {
                     if (AchievementList.AList[i].locationId == queue && EsaySaveData.Instance.Achievement.ContainsKey(AchievementList.AList[i].id))
                     {
-                        num++;
+                        starCount++;
                     }
                 }
-                switch (num)
+                switch (starCount)
                 {
                     case 0:
                         heads[0].spriteName = "star0";
@@ -159,11 +158,10 @@ public class LujingDian : MonoBehaviour
         {
             if (zhixians.Length > 0)
             {
-                GameObject[] array = zhixians;
-                foreach (GameObject gameObject in array)
+                foreach (GameObject zhixian in zhixians)
                 {
-                    gameObject.SetActive(true);
-                    gameObject.GetComponent<SendMessageTo>().inter = Random.Range(start, end);
+                    zhixian.SetActive(true);
+                    zhixian.GetComponent<SendMessageTo>().inter = Random.Range(start, end);
                 }
             }
             if (hadpart != null)

@@ -421,24 +421,24 @@ public class MessionControl : MonoBehaviour {
 			EsaySaveData.Instance.SaveUserInfo();
 			try{
 				// "无" marks an empty gun slot (id 0).
-				string[] aaa = {string.Empty,string.Empty};
+				string[] gunIds = {string.Empty,string.Empty};
 				try {
 					if(PlayerControl.GUNID[0] != 0){
-						aaa[0] = PlayerControl.GUNID[0].ToString();
+						gunIds[0] = PlayerControl.GUNID[0].ToString();
 					}else{
-						aaa[0] = "无";
+						gunIds[0] = "无";
 					}
 
 					if(PlayerControl.GUNID[1] != 0){
-						aaa[1] = PlayerControl.GUNID[1].ToString();
+						gunIds[1] = PlayerControl.GUNID[1].ToString();
 					}else{
-						aaa[1] = "无";
+						gunIds[1] = "无";
 					}
 
 				} catch {
 				}
 				
-				string Operation = string.Format("A:{0}B:{1}C:{2}D:{3}E:{4}F:{5}G:{6}H:{7}I:{8}",LevelSelect.nowID.ToString(),1,use_time_show,UserBo.ub.userLv.ToString(),xuebao.ToString(),shoulei.ToString(),baozou.ToString(),aaa[0],aaa[1]);
+				string Operation = string.Format("A:{0}B:{1}C:{2}D:{3}E:{4}F:{5}G:{6}H:{7}I:{8}",LevelSelect.nowID.ToString(),1,use_time_show,UserBo.ub.userLv.ToString(),xuebao.ToString(),shoulei.ToString(),baozou.ToString(),gunIds[0],gunIds[1]);
 				Debug.Log(SystemInfo.deviceName+":关卡数据||||    "+Operation);
 				// Mes is cleared straight after Add, so the key never stays in it. The try/catch
 				// keeps a duplicate key or logging failure from stopping the reset below.
@@ -480,7 +480,7 @@ public class MessionControl : MonoBehaviour {
 	
 	
 	private string str1 = string.Empty;
-	private string str2 = string.Empty;
+	private string usedSkills = string.Empty;
 	private Dictionary<string,object> Mes = new Dictionary<string, object> ();	
 
 	public int Timecunt = 1000;
@@ -497,16 +497,16 @@ public class MessionControl : MonoBehaviour {
 		// changed.
 		if(Skills.AllSkillUsed.Count>0){
 			foreach(int skillId in Skills.AllSkillUsed.Keys){
-				string sd = skillId + "#" + Skills.AllSkillUsed[skillId]+"_";
-				// str2 is never cleared, so entries from earlier calls keep adding up in it.
-				str2 += sd;
-				foreach(int xx in SlotStatue.SList.Keys){
-					if(SlotStatue.SList[xx].skillId == skillId){
-						SlotStatue.SList[xx].count -= Skills.AllSkillUsed[skillId];
-						if(SlotStatue.SList[xx].count <0){
-							SlotStatue.SList[xx].count =0;
+				string entry = skillId + "#" + Skills.AllSkillUsed[skillId]+"_";
+				// usedSkills is never cleared, so entries from earlier calls keep adding up in it.
+				usedSkills += entry;
+				foreach(int slotId in SlotStatue.SList.Keys){
+					if(SlotStatue.SList[slotId].skillId == skillId){
+						SlotStatue.SList[slotId].count -= Skills.AllSkillUsed[skillId];
+						if(SlotStatue.SList[slotId].count <0){
+							SlotStatue.SList[slotId].count =0;
 						}
-						UserHadSkill.UList[skillId].count = SlotStatue.SList[xx].count;
+						UserHadSkill.UList[skillId].count = SlotStatue.SList[slotId].count;
 						break;
 					}
 				}
@@ -553,7 +553,7 @@ public class MessionControl : MonoBehaviour {
 		if(LevelSelect.nowID>=UserBo.ub.userDramaId){
 			// Keys are separated by '='. The last character of each key picks the portrait: H, W
 			// or M. Any other letter keeps the portrait that was already showing.
-			string[] keys = talkKeys.Split(new char[]{'='});		
+			string[] keys = talkKeys.Split('=');		
 			talkText.text = string.Empty;
 			talkObj.gameObject.SetActive(true);
 			talkObj.Play(true);

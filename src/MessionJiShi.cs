@@ -24,7 +24,7 @@ public class MessionJiShi : MonoBehaviour {
 	
 	public static int overDesNum = 0;
 	
-	List<GameObject> obj = new List<GameObject>();
+	List<GameObject> spawned = new List<GameObject>();
 
 	void Start () {
 		zembineNames.Clear();
@@ -70,32 +70,32 @@ public class MessionJiShi : MonoBehaviour {
 		if(overDesNum>=monster_cunt){	
 			StartCoroutine(mession.GameOver());
 			this.enabled = false;
-		}else if(dd>=zembineNames.Count){
-			if(obj.Count<1){
+		}else if(wave>=zembineNames.Count){
+			if(spawned.Count<1){
 				StartCoroutine(mession.GameFinish());
 				this.enabled = false;
 			}
 		}else if(Time.time > nextdo && MessionControl.hadstart) {
 			nextdo = Time.time + Creat_speed ;
-			// dd is the current wave index. Each wave spawns its count of zombies, one every
+			// wave is the current wave index. Each wave spawns its count of zombies, one every
 			// Creat_speed seconds. Spawn points are used in turn.
-			GameObject newzembine = Instantiate(Resources.Load("zembines/"+ZombiesMES.Zoms[zembineNames[dd].zombiesId].modeId), points[pointcount].position, transform.rotation) as GameObject;
+			GameObject newzembine = Instantiate(Resources.Load("zembines/"+ZombiesMES.Zoms[zembineNames[wave].zombiesId].modeId), points[pointcount].position, transform.rotation) as GameObject;
 			
-			obj.Add(newzembine);
+			spawned.Add(newzembine);
 			
 			EnemyControl  babyenmy = newzembine.GetComponent<EnemyControl> ();	
 			
 			babyenmy.player = tager;
 			babyenmy.overDestroy = true;
-			babyenmy.Life = ZombiesMES.Zoms[zembineNames[dd].zombiesId].hp;
-			babyenmy.attack_hert = ZombiesMES.Zoms[zembineNames[dd].zombiesId].dps;
+			babyenmy.Life = ZombiesMES.Zoms[zembineNames[wave].zombiesId].hp;
+			babyenmy.attack_hert = ZombiesMES.Zoms[zembineNames[wave].zombiesId].dps;
 			// Spawned zombies move at 80% of their listed speed.
-			babyenmy.move_speed = ZombiesMES.Zoms[zembineNames[dd].zombiesId].speed*0.8f;
+			babyenmy.move_speed = ZombiesMES.Zoms[zembineNames[wave].zombiesId].speed*0.8f;
 			babyenmy.enabled = true;
 			now_monster++;
 			
-			if(now_monster >= zembineNames[dd].count){
-				dd++;
+			if(now_monster >= zembineNames[wave].count){
+				wave++;
 				now_monster = 0;
 			}
 			pointcount++;
@@ -104,13 +104,13 @@ public class MessionJiShi : MonoBehaviour {
 		
 		// Removes destroyed zombies from the list. RemoveAt without stepping i back skips the next
 		// element, but it is checked on the next frame.
-		for (int i=0; i<obj.Count; i++) {
-			if(obj[i]==null){
-				obj.RemoveAt(i);
+		for (int i=0; i<spawned.Count; i++) {
+			if(spawned[i]==null){
+				spawned.RemoveAt(i);
 			}	
 		}
 	}
 	
-	int dd = 0;
+	int wave = 0;
 	int pointcount = 0;
 }

@@ -57,13 +57,13 @@ public class ShareMessage : MonoBehaviour {
 		//重置计数
 		returnCount = 0;
 		checkedCount = 0;
-		string text = string.Format("{0} 创建于 {1}", shareText, System.DateTime.Now.ToString());
+		string message = string.Format("{0} 创建于 {1}", shareText, System.DateTime.Now.ToString());
 		if (platforms[nownum].IsBinded)
 		{
 			nowshare[0].SetActive(true);
 			nowshare[2].SetActive(true);
 			labels[3].text="正在分享";
-			platforms[nownum].Share(text);
+			platforms[nownum].Share(message);
 			checkedCount++;
 		}
 		if (checkedCount > 0)
@@ -83,10 +83,10 @@ public class ShareMessage : MonoBehaviour {
 	public void onShareCallBack(UniShare.ResponseResult res)
 	{
 		Debug.Log("had get recalled");
-		string text = string.Empty;
+		string resultText = string.Empty;
 		if (res.returnType == UniShare.ReturnType.REQUEST_COMPLETE)
 		{
-			text = string.Format("分享 {0} 成功!\n",res.platformType.ToString());
+			resultText = string.Format("分享 {0} 成功!\n",res.platformType.ToString());
 			labels[3].text="分享成功！！！";
 			nowshare[1].SetActive(true);
 			nowshare[2].SetActive(false);
@@ -96,11 +96,11 @@ public class ShareMessage : MonoBehaviour {
 		{
 			if (showDetailLog)
 			{
-				text = string.Format("分享 {0} 失败:{1}\n",res.platformType.ToString(),res.returnType.ToString());
+				resultText = string.Format("分享 {0} 失败:{1}\n",res.platformType.ToString(),res.returnType.ToString());
 			}
 			else
 			{
-				text = string.Format("分享 {0} 失败:{1}|{2}\n",res.platformType.ToString(),res.returnType.ToString(), res.description.ToString());
+				resultText = string.Format("分享 {0} 失败:{1}|{2}\n",res.platformType.ToString(),res.returnType.ToString(), res.description.ToString());
 			}
 			labels[3].text="分享失败！！！";
 			nowshare[2].SetActive(false);

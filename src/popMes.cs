@@ -131,12 +131,12 @@ public class popMes : MonoBehaviour
         {
             if (part != null)
             {
-                GameObject a = Instantiate(part) as GameObject;
-             a.transform.parent = point;
-             a.transform.localPosition = new Vector3(0, 0, 0);
+                GameObject effect = Instantiate(part) as GameObject;
+             effect.transform.parent = point;
+             effect.transform.localPosition = new Vector3(0, 0, 0);
              // The effect is spawned at zero scale under point, so it stays invisible until
              // something scales it up.
-             a.transform.localScale = new Vector3(0, 0, 0);
+             effect.transform.localScale = new Vector3(0, 0, 0);
             }
             carmae3d.SetActive(true);
             ChangeMenu.hadup = true;
