@@ -91,7 +91,7 @@ public class Jingjipaiming : MonoBehaviour
         }
         // The third slot, 8, matches the arena attack type set in GoPlayMap; the other slots stay
         // zero for an arena match.
-        ReadyInGame.gameID = new int[8] { 0, UserBo.ub.userId, 8, 0, 0, 0, 0, 0 };
+        ReadyInGame.gameID = new int[] { 0, UserBo.ub.userId, 8, 0, 0, 0, 0, 0 };
         SocketSend.SendMSG_10_InGame(ReadyInGame.gameID[0], ReadyInGame.gameID[1], ReadyInGame.gameID[2], ReadyInGame.gameID[3], ReadyInGame.gameID[4], ReadyInGame.gameID[5], ReadyInGame.gameID[6], ReadyInGame.gameID[7]);
         // GoPlayMap runs as the callback once the request helper finishes.
         StartCoroutine(ShuJuQingQiu.QingQiu(base.gameObject, "GoPlayMap"));

@@ -67,7 +67,6 @@ public class SoundControl : MonoBehaviour
 			this.audio_.mute = true;
 		}
 		yield return new WaitForSeconds(0.1f);
-		yield break;
 	}
 
 	private void Update()
